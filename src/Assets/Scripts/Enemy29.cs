@@ -1,0 +1,209 @@
+using UnityEngine;
+using System.Collections;
+using SWS;
+
+public class Enemy29 : MonoBehaviour {
+
+	public EnemyProperties enemy;
+	GameObject parent;
+	bool start;
+	Animator anim;
+	Transform playerPos;
+	bool dead;
+	Collider2D col_obj;
+	Rigidbody2D rig;
+	public GameObject[] charts;
+	public GameObject bullet;
+	public GameObject[] bulletPos; 
+	public GameObject explosion;
+    bool giveDonut = true;
+	splineMove spline;
+	public GameObject shread;
+	public GameObject donut;
+	int timesPass;
+
+    public delegate void OnScore (int score);
+	public static event OnScore onScore;
+
+	void Awake(){
+		Medals.onDonutInit += HandleonDonutInit;
+		Player.onDonutGet += HandleonDonutGet;
+	}
+
+    void OnDisable()
+    {
+        Medals.onDonutInit -= HandleonDonutInit;
+        Player.onDonutGet -= HandleonDonutGet;
+    }
+
+	void HandleonDonutInit (bool hasDonut)
+	{
+		giveDonut = hasDonut;
+	}
+
+	void HandleonDonutGet ()
+	{
+		giveDonut = true;
+	}
+
+	// Use this for initialization
+	void Start () {
+		parent = transform.parent.gameObject;
+		col_obj = gameObject.GetComponent<Collider2D>();
+		rig = gameObject.GetComponent<Rigidbody2D>();
+		enemy = new EnemyProperties(0,3,.7f,0f, 20);
+		anim = gameObject.GetComponent<Animator>();
+		spline = gameObject.GetComponent<splineMove>();
+		if(Random.Range(0f, 1f) < .1f){
+			shread = ObjectPool.current.GetObject ("ShreadsScale");
+			shread.name = "ShreadsScale";
+		} else {
+			shread = ObjectPool.current.GetObject ("Shreads");
+			shread.name = "Shreads";
+		}
+		explosion = ObjectPool.current.GetObject ("SmallRedExplosion");
+		explosion.name = "SmallRedExplosion";
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(enemy.life < 1 && !dead){
+			onScore(enemy.points);
+			GiveCharts();
+
+			gameObject.layer = 11;
+			DifferentDeath(Random.Range(0,2));
+			YellowPath parentPath = parent.GetComponent<YellowPath>();
+			parentPath.StopMove();
+			StopCoroutine("PrepareShoot");
+			SoundManage.PlayExplosion();
+            if (!giveDonut && donut != null)
+            {
+                GameObject objDonut = ObjectPool.current.GetObject(donut);
+                objDonut.transform.position = gameObject.transform.position;
+                Rigidbody2D objRB2 = objDonut.GetComponent<Rigidbody2D>();
+                objRB2.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
+                objDonut.SetActive(true);
+            }
+
+			dead = true;
+		}
+		if(enemy.life < 1){
+			anim.Play("ShootingDroidRed_Dead");
+		}
+	}
+	
+	void OnTriggerEnter2D(Collider2D col){
+		if(col.tag == "bullet" && enemy.life > 0 && start == true){
+			SoundManage.PlayEnemyHit();
+			enemy.life --;
+			anim.SetLayerWeight(1,1f);
+			StartCoroutine("HitReset");
+			Bullet b = col.gameObject.GetComponent<Bullet>();
+			b.Impact();
+			col.gameObject.SetActive(false);
+			ObjectPool.current.PoolObject(col.gameObject);
+		}
+		if(col.tag == "projectile" && enemy.life > 0 && start == true){
+			enemy.life --;
+			col.gameObject.SetActive(false);
+			ObjectPool.current.PoolObject(col.gameObject);
+			anim.SetLayerWeight(1,1f);
+			StartCoroutine("Reset");
+		}
+		if(col.tag == "lazer" && enemy.life > 0 && start == true){
+			SoundManage.PlayEnemyHit();
+
+			enemy.life --;
+			anim.SetLayerWeight(1,1f);
+			StartCoroutine("HitReset");
+		}
+		if(col.tag == "shotGunProj" && enemy.life > 0 && start == true){
+			enemy.life --;
+			anim.SetLayerWeight(1,1f);
+			ShotgunProjectile shotGun = col.gameObject.GetComponent<ShotgunProjectile>();
+			shotGun.Explode();
+			StartCoroutine("HitReset");
+		}
+		if(col.tag == "lazerProj" && enemy.life > 0 && start == true){
+			enemy.life --;
+			anim.SetLayerWeight(1,1f);
+			StartCoroutine("HitReset");
+			col.gameObject.SetActive(false);
+			ObjectPool.current.PoolObject(col.gameObject);
+		}
+	}
+
+	IEnumerator PrepareShoot(float time){
+		yield return new WaitForSeconds(time);
+		StartCoroutine("PrepareShoot",2.2f);
+	}
+
+	public void Shoot(){
+		if(dead == false){
+			SoundManager.PlaySFX("rounddroid_shoot");
+			timesPass ++;
+			for(int i = 0; i < bulletPos.Length; i ++){
+				if(i == 0 && timesPass == 1){}else if(i == 4 && timesPass == 2){}else {
+					GameObject objBullet = ObjectPool.current.GetObject(bullet);
+					objBullet.transform.position =  bulletPos[i].transform.position;
+					objBullet.transform.rotation = bulletPos[i].transform.rotation;
+					objBullet.SetActive(true);
+				}
+				timesPass = 0;
+			}
+		} 
+	}
+
+	void DifferentDeath(int option){
+		GameObject objExplosion = ObjectPool.current.GetObject(explosion);
+		objExplosion.transform.position = gameObject.transform.position;
+		objExplosion.SetActive(true);
+		anim.Play("ShootingDroidRed_Dead");
+		GameObject objShread = ObjectPool.current.GetObject(shread);
+		objShread.transform.position = gameObject.transform.position;
+		objShread.SetActive(true);
+		Destroy(gameObject);
+	}
+
+	void GiveCharts(){
+		int j = Random.Range(0,2);
+		switch(j){
+		case 0:
+			break;
+		case 1:
+			GameObject objChart1 = ObjectPool.current.GetObject(charts[j]);
+			objChart1.transform.position = gameObject.transform.position;
+			objChart1.SetActive(true);
+			Rigidbody2D rigChart1 = objChart1.GetComponent<Rigidbody2D>();
+			rigChart1.AddForce(new Vector2(.5f, 1f)*4,ForceMode2D.Impulse);
+			break;
+		case 2:
+			GameObject objChart2 = ObjectPool.current.GetObject(charts[j]);
+			objChart2.transform.position = gameObject.transform.position;
+			objChart2.SetActive(true);
+			Rigidbody2D rigChart2 = objChart2.GetComponent<Rigidbody2D>();
+			rigChart2.AddForce(new Vector2(.5f, 1f)*4,ForceMode2D.Impulse);
+			break;
+		case 3:
+			GameObject objChart3 = ObjectPool.current.GetObject(charts[j]);
+			objChart3.transform.position = gameObject.transform.position;
+			objChart3.SetActive(true);
+			Rigidbody2D rigChart3 = objChart3.GetComponent<Rigidbody2D>();
+			rigChart3.AddForce(new Vector2(.5f, 1f)*4,ForceMode2D.Impulse);
+			break;
+		}
+	}
+	
+	IEnumerator HitReset(){
+		yield return new WaitForSeconds(.1f);
+		anim.SetLayerWeight(1,0f);
+	}
+
+	public void StartMove(){
+		StartCoroutine("PrepareShoot", 1.2f);
+		start = true;
+		anim.enabled = true;
+		spline.StartMove();
+	}
+}

@@ -1,0 +1,198 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Enemy40 : MonoBehaviour
+{
+    public delegate void OnScore(int score);
+    public static event OnScore onScore;
+
+    public EnemyProperties enemy;
+    GameObject parent;
+    bool start;   
+    Animator anim;
+    Transform playerPos;
+    bool dead;
+    Collider2D col_obj;
+    private Rigidbody2D rig;
+    public GameObject[] charts;
+    public GameObject shread;
+    public GameObject explosion;
+    SWS.splineMove spline;
+
+    public GameObject donut;
+    bool giveDonut = true;
+
+    void Awake()
+    {
+        Medals.onDonutInit += HandleonDonutInit;
+        Player.onDonutGet += HandleonDonutGet;
+    }
+
+    void OnDisable()
+    {
+        Medals.onDonutInit -= HandleonDonutInit;
+        Player.onDonutGet -= HandleonDonutGet;
+    }
+
+    void HandleonDonutInit(bool hasDonut)
+    {
+        giveDonut = hasDonut;
+    }
+
+    void HandleonDonutGet()
+    {
+        giveDonut = true;
+    }
+
+    void Start()
+    {
+        parent = gameObject.transform.parent.gameObject;
+        col_obj = gameObject.GetComponent<Collider2D>();
+        rig = gameObject.GetComponent<Rigidbody2D>();
+        enemy = new EnemyProperties(0, 3, 0.7f, 0, 10);
+        anim = gameObject.GetComponent<Animator>();
+        spline = gameObject.GetComponent<SWS.splineMove>();
+
+        if (Random.Range(0f, 1f) < 0.1f)
+        {
+            shread = ObjectPool.current.GetObject("ShreadsScale");
+            shread.name = "ShreadsScale";
+        }
+        else
+        {
+            shread = ObjectPool.current.GetObject("Shreads");
+            shread.name = "Shreads";
+        }
+        
+        explosion = ObjectPool.current.GetObject("BigRedExplosion");
+        explosion.name = "BigRedExplosion";
+    }
+
+    void Update() {
+        if (enemy.life < 1 && !dead)
+        {
+            onScore(enemy.points);
+            GiveCharts();
+            gameObject.layer = 11;
+            DifferentDeath(Random.Range(0, 2));
+            SoundManage.PlayExplosion();
+
+            if (!giveDonut)
+            {
+                if (donut != null)
+                {
+                    var temp = ObjectPool.current.GetObject(donut);
+                    temp.transform.position = gameObject.transform.position;
+                    Rigidbody2D tempRig = temp.GetComponent<Rigidbody2D>();
+                    tempRig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
+                    temp.SetActive(true);
+                }
+            }
+            dead = true;
+        }
+    }
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.tag == "bullet" && enemy.life > 0 && start)
+        {
+            SoundManage.PlayEnemyHit();
+            enemy.life--;
+            anim.SetLayerWeight(1, 1.0f);
+            StartCoroutine("HitReset");
+            var bullet = col.gameObject.GetComponent<Bullet>();
+            bullet.Impact();
+            col.gameObject.SetActive(false);
+            ObjectPool.current.PoolObject(col.gameObject);
+        }
+
+        if (col.tag == "projectile" && enemy.life > 0 && start)
+        {
+            enemy.life--;
+            col.gameObject.SetActive(false);
+            ObjectPool.current.PoolObject(col.gameObject);
+            anim.SetLayerWeight(1, 1.0f);
+            StartCoroutine("HitReset");
+        }
+
+        if (col.tag == "lazer" && enemy.life > 0 && start)
+        {
+            SoundManage.PlayEnemyHit();
+            enemy.life--;
+            anim.SetLayerWeight(1, 1.0f);
+            StartCoroutine("HitReset");
+        }
+
+        if (col.tag == "shotGunProj" && enemy.life > 0 && start)
+        {
+            enemy.life--;
+            anim.SetLayerWeight(1, 1.0f);
+            var shot = col.gameObject.GetComponent<ShotgunProjectile>();
+            shot.Explode();
+            StartCoroutine("HitReset");
+        }
+
+        if(col.tag == "lazerProj" && enemy.life > 0 && start)
+        {
+            enemy.life--;
+            anim.SetLayerWeight(1, 1.0f);
+            StartCoroutine("HitReset");
+            col.gameObject.SetActive(false);
+            ObjectPool.current.PoolObject(col.gameObject);
+        }
+    }
+    public void StartMove() {
+        start = true;
+        spline.StartMove();
+    }
+
+    private void DifferentDeath(int option)
+    {
+        var temp = ObjectPool.current.GetObject(explosion);
+        temp.transform.position = gameObject.transform.position;
+        temp.SetActive(true);
+
+        var temp1 = ObjectPool.current.GetObject(shread);
+        temp1.transform.position = gameObject.transform.position;
+        temp1.SetActive(true);
+
+        Destroy(gameObject);
+    }
+
+    private void GiveCharts()
+    {
+        int random = Random.Range(0, 2);
+        switch (random)
+        {
+            case 0:
+                break;
+            case 1:
+                var temp = ObjectPool.current.GetObject(charts[random]);
+                temp.transform.position = gameObject.transform.position;
+                temp.SetActive(true);
+                Rigidbody2D tempRig = temp.GetComponent<Rigidbody2D>();
+                tempRig.AddForce(new Vector2(0.5f, 1) * 4, ForceMode2D.Impulse);
+                break;
+            case 2:
+                var temp2 = ObjectPool.current.GetObject(charts[random]);
+                temp2.transform.position = gameObject.transform.position;
+                temp2.SetActive(true);
+                Rigidbody2D tempRig2 = temp2.GetComponent<Rigidbody2D>();
+                tempRig2.AddForce(new Vector2(0.5f, 1) * 4, ForceMode2D.Impulse);
+                break;
+            case 3:
+                var temp3 = ObjectPool.current.GetObject(charts[random]);
+                temp3.transform.position = gameObject.transform.position;
+                temp3.SetActive(true);
+                Rigidbody2D tempRig3 = temp3.GetComponent<Rigidbody2D>();
+                tempRig3.AddForce(new Vector2(0.5f, 1) * 4, ForceMode2D.Impulse);
+                break;
+        }
+    }
+
+    IEnumerator HitReset()
+    {
+        yield return new WaitForSeconds(0.1f);
+        anim.SetLayerWeight(1, 0);
+    }
+}

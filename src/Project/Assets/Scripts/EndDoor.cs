@@ -1,0 +1,13 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class EndDoor : MonoBehaviour {
+
+	public Animator anim;
+
+	public void OpenDoor()
+	{
+		anim.Play("EndDoorOpen");
+		SoundManager.PlaySFX("Door_Open");
+	}
+}

@@ -1,0 +1,197 @@
+using UnityEngine;
+using System.Collections;
+
+public class Enemy02 : MonoBehaviour {
+
+	public EnemyProperties enemy;
+	private bool start = false;
+	private Animator anim;
+	private Transform playerPos;
+	private bool dead = false;
+	private Collider2D col_obj;
+	private Rigidbody2D rig;
+	public GameObject[] charts;
+	public GameObject shread,explosion,donut;
+	public static event OnScore onScore;
+	bool giveDonut = true;
+    public delegate void OnScore(int score);
+
+	void Awake()
+	{
+		Medals.onDonutInit += HandleonDonutInit;
+		Player.onDonutGet += HandleonDonutGet;
+	}
+
+	void OnDisable()
+	{
+		Medals.onDonutInit -= HandleonDonutInit;
+		Player.onDonutGet -= HandleonDonutGet;
+	}
+
+	 void HandleonDonutInit (bool hasDonut)
+	{
+		giveDonut = hasDonut;
+	}
+
+	void HandleonDonutGet()
+	{
+		giveDonut = true;
+	}
+	
+	void Start () {
+		col_obj = this.gameObject.GetComponent<Collider2D>();
+		rig = this.gameObject.GetComponent<Rigidbody2D>();
+		enemy = new EnemyProperties(0, 2, 0.7f,0, 10);
+		anim = this.gameObject.GetComponent<Animator>();
+		playerPos = GameObject.FindWithTag("Player").transform;
+
+		if(Random.Range(0.0f, 1.0f) < 0.1f)
+		{
+			shread = ObjectPool.current.GetObject("ShreadsScale");
+			shread.name = "ShreadsScale";
+		}
+		else
+		{
+			shread = ObjectPool.current.GetObject("Shreads");
+			shread.name = "Shreads";
+		}
+
+		explosion = ObjectPool.current.GetObject("SmallRedExplosion");
+		explosion.name = "SmallRedExplosion";
+	}
+	
+	void Update () {
+		
+		if(start && !dead)
+		{
+			this.gameObject.transform.Translate(Vector3.right*enemy.speed*Time.deltaTime);
+			this.gameObject.transform.position = Vector2.MoveTowards( this.gameObject.transform.position, playerPos.position, 0.5f * Time.deltaTime);
+			
+		}
+
+		if(enemy.life < 1 && dead == false)
+		{
+			onScore(enemy.points);
+			GiveCharts();
+			this.gameObject.layer = 11;
+			DifferentDeath(Random.Range(0, 2));
+			SoundManage.PlayExplosion();
+			
+			if(!giveDonut && donut != null)
+			{
+				var g = ObjectPool.current.GetObject(donut);
+				g.transform.position = this.gameObject.transform.position;
+				var gr = g.GetComponent<Rigidbody2D>();
+				gr.AddForce(new Vector2(3.0f,4.7f), ForceMode2D.Impulse);
+				g.SetActive(true);
+			}
+			dead = true;
+		}
+	}
+
+	void OnTriggerEnter2D(Collider2D col)
+	{
+		if(col.tag == "bullet" && enemy.life > 0 && start)
+		{
+			SoundManage.PlayEnemyHit();
+			enemy.life--;
+			anim.SetLayerWeight(1, 1);
+			StartCoroutine("HitReset");
+			Bullet bullt = col.gameObject.GetComponent<Bullet>();
+			bullt.Impact();
+			col.gameObject.SetActive(false);
+			ObjectPool.current.PoolObject(col.gameObject);
+		}
+
+		if (col.tag == "projectile" && enemy.life > 0 && start)
+        {
+
+			enemy.life--;
+			col.gameObject.SetActive(false);
+			ObjectPool.current.PoolObject(col.gameObject);
+            anim.SetLayerWeight(1, 1);
+			StartCoroutine("HitReset");
+		}
+
+		if (col.tag == "lazer" && enemy.life > 0 && start)
+        {
+			SoundManage.PlayEnemyHit();
+			enemy.life--;
+            anim.SetLayerWeight(1, 1);
+			StartCoroutine("HitReset");
+		}
+
+		if (col.tag == "shotGunProj" && enemy.life > 0 && start)
+        {
+			enemy.life--;
+            anim.SetLayerWeight(1, 1);
+			ShotgunProjectile ShotPorj = col.gameObject.GetComponent<ShotgunProjectile>();
+			ShotPorj.Explode();
+			StartCoroutine("HitReset");
+		}
+
+		if (col.tag == "lazerProj" && enemy.life > 0 && start)
+        {
+			enemy.life--;
+            anim.SetLayerWeight(1, 1);
+			StartCoroutine("HitReset");
+			col.gameObject.SetActive(false);
+			ObjectPool.current.PoolObject(col.gameObject);
+		}
+
+		if(col.tag == "activator")
+		{
+			start = true;
+		}
+	}
+
+	void DifferentDeath(int option)
+	{
+		var g = ObjectPool.current.GetObject(explosion);
+		g.transform.position = this.gameObject.transform.position;
+		g.SetActive(true);
+
+		anim.Play("Enemy_02_Death");
+		var conf = ObjectPool.current.GetObject(shread);
+		conf.transform.position = this.gameObject.transform.position;
+		conf.SetActive(true);
+		Destroy(this.gameObject);
+	}
+
+	void GiveCharts()
+	{
+		int torg = Random.Range(0, 2);
+
+		switch(torg)
+		{
+			case 0: break;
+			case 1: 
+			GameObject chart1 = ObjectPool.current.GetObject(charts[torg]);
+			chart1.transform.position = this.gameObject.transform.position;
+			chart1.SetActive(true);
+			var rigs1 = chart1.GetComponent<Rigidbody2D>();
+			rigs1.AddForce(new Vector2(0.5f,1.0f)*4.0f,ForceMode2D.Impulse);
+			break;
+			case 2: 
+			GameObject chart2 = ObjectPool.current.GetObject(charts[torg]);
+			chart2.transform.position = this.gameObject.transform.position;
+			chart2.SetActive(true);
+			var rigs2 = chart2.GetComponent<Rigidbody2D>();
+			rigs2.AddForce(new Vector2(0.5f,1.0f)*4.0f,ForceMode2D.Impulse);
+			break;
+			case 3: 
+			GameObject chart3 = ObjectPool.current.GetObject(charts[torg]);
+			chart3.transform.position = this.gameObject.transform.position;
+			chart3.SetActive(true);
+			var rigs3 = chart3.GetComponent<Rigidbody2D>();
+			rigs3.AddForce(new Vector2(0.5f,1.0f)*4.0f,ForceMode2D.Impulse);
+			break;
+		}
+	}
+
+	IEnumerator HitReset()
+	{
+		yield return new WaitForSeconds(0.1f);
+		anim.SetLayerWeight(1, 0);
+	}
+}

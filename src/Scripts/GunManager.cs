@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class GunManager : MonoBehaviour {
+	public GameObject[] guns;
+	SaveManager saveManager;
+
+	private SuitGunProps.GunType ttpGun;
+
+
+
+	// Use this for initialization
+	void Start () {
+		saveManager = GameObject.FindWithTag ("SaveManager").GetComponent<SaveManager> ();
+		saveManager.RenewOptionList ();
+
+		ttpGun = saveManager.GetGun ();
+	
+		GunSelect (ttpGun);
+	}
+
+	void GunSelect(SuitGunProps.GunType _guntype)
+	{
+		switch (_guntype) {
+
+		case SuitGunProps.GunType.Normal:
+			guns[0].SetActive(true);
+			break;
+		case SuitGunProps.GunType.Shotgun:
+			guns[1].SetActive(true);
+			break;
+		case SuitGunProps.GunType.Lazer:
+			guns[2].SetActive(true);
+			break;
+		case SuitGunProps.GunType.gun04:
+			guns[3].SetActive(true);
+			break;
+		}
+	}
+}
