@@ -149,7 +149,7 @@ public class Enemy06 : MonoBehaviour
 			col.gameObject.SetActive(false);
 			ObjectPool.current.PoolObject(col.gameObject);
 			anim.SetLayerWeight(1, 1f);
-			StartCoroutine("Reset");
+			StartCoroutine("HitReset");
 		}
 		if (col.tag == "lazer" && enemy.life > 0 && start)
 		{

@@ -147,7 +147,7 @@ public class Enemy08 : MonoBehaviour
 			col.gameObject.SetActive(false);
 			ObjectPool.current.PoolObject(col.gameObject);
 			anim.SetLayerWeight(1, 1f);
-			StartCoroutine("Reset");
+			StartCoroutine("HitReset");
 		}
 		if (col.tag == "shotGunProj" && enemy.life > 0 && start)
 		{

@@ -158,6 +158,7 @@ public class Enemy10 : MonoBehaviour {
 		if(col.tag == "activator")
 		{
 			start = true;
+			StartCoroutine("PrepareShoot",2.0f);
 		}
 	}
 	

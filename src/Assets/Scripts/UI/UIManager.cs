@@ -349,11 +349,13 @@ public class UIManager : MonoBehaviour
 
     void Quit(GameObject go)
     {
+        Time.timeScale = 1;
         Application.LoadLevel("MainMenu"); 
     }
 
     void Retry(GameObject go)
     {
+        Time.timeScale = 1;
         int thisLevel = Application.loadedLevel;
         Application.LoadLevel(thisLevel); 
     }

@@ -1,0 +1,5 @@
+public class SuitUnlocker {
+	public int isUnlocked;
+	public string suitLocked,
+	suitUnlocked;
+}
