@@ -18,11 +18,16 @@ public static class Scene
 	public static T Add<T>(string name, string tag = "Untagged", float x = 0, float y = 0, Transform parent = null, Action<T> setup = null)
 		where T : MonoBehaviour, new()
 	{
+		return (T)Add(typeof(T), name, tag, x, y, parent, script => { if (setup != null) setup((T)script); });
+	}
+
+	public static MonoBehaviour Add(Type type, string name, string tag = "Untagged", float x = 0, float y = 0, Transform parent = null, Action<MonoBehaviour> setup = null)
+	{
 		GameObject go = Blank(name, tag, x, y, parent);
 		go.AddComponent<Animator>();
 		go.AddComponent<Rigidbody2D>();
 		go.AddComponent<BoxCollider2D>();
-		T script = go.AddComponent<T>();
+		MonoBehaviour script = (MonoBehaviour)AddComponent(go, type);
 		if (setup != null) setup(script);
 		Wire(script);
 		go.SetActive(true);

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty world, a save folder of its own and a fixed random seed.
+public abstract class LevelTest : IDisposable
+{
+	readonly string saves = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+	protected LevelTest()
+	{
+		StandIn.Clear();
+		SoundManager.StopSFX();
+		Application.persistentDataPath = saves;
+		UnityEngine.Random.InitState(1);
+	}
+
+	public void Dispose()
+	{
+		StandIn.Clear();
+		if (Directory.Exists(saves)) Directory.Delete(saves, true);
+	}
+
+	/// <summary>A level with its player, pool, medals, HUD and camera, after its first frame.</summary>
+	protected static void Level(int level = 0, int platinum = 100, int gold = 60, int silver = 30, int bronze = 10)
+	{
+		Scene.Level(level, platinum, gold, silver, bronze);
+		StandIn.Frame();
+	}
+
+	protected static void Run(float seconds) { Scene.Run(seconds); }
+	protected static UIManager Hud { get { return Scene.hud; } }
+	protected static GameObject PlayerObject { get { return Scene.player.gameObject; } }
+	protected static void NoScriptErrors() { Assert.Empty(StandIn.log); }
+}
