@@ -7,7 +7,6 @@ public class ChopperPropeler : MonoBehaviour {
 	bool fly;
 
 	public void PropellerFly(){
-		transform.parent = null;
 		fly = true;
 		StartCoroutine("FlyAway");
 	}

@@ -24,7 +24,8 @@ namespace UnityEngine
 		}
 
 		internal static readonly object noArgument = new object();
-		internal static readonly List<GameObject> objects = new List<GameObject>();
+		/// <summary>The objects of the loaded scenes, as the host sees them.</summary>
+		public static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
