@@ -1,5 +1,5 @@
 // Replacement for Thinksquirrel's CameraShake: not the asset. Shake() moves its object by small
-// random offsets for a moment, then takes the offset back off.
+// random offsets for a moment, then puts it back where it was.
 using System.Collections;
 using UnityEngine;
 
@@ -14,15 +14,13 @@ namespace Thinksquirrel.Utilities
 
 		IEnumerator Shaking()
 		{
-			Vector3 offset = Vector3.zero;
+			Vector3 start = transform.localPosition;
 			for (float t = 0; t < shakeTime; t += Time.deltaTime)
 			{
-				Vector3 next = new Vector3(Random.Range(-amount, amount), Random.Range(-amount, amount), 0);
-				transform.localPosition = transform.localPosition - offset + next;
-				offset = next;
+				transform.localPosition = start + new Vector3(Random.Range(-amount, amount), Random.Range(-amount, amount), 0);
 				yield return null;
 			}
-			transform.localPosition = transform.localPosition - offset;
+			transform.localPosition = start;
 		}
 	}
 }
