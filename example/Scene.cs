@@ -94,8 +94,9 @@ public static class Scene
 	{
 		prefabs.Clear();
 		Add<SaveManager>("SaveManager", "SaveManager");
-		foreach (string name in new[] { "SmallRedExplosion", "BigRedExplosion", "blueExplosion", "greenExplosion", "impact", "bombExplosion" })
+		foreach (string name in new[] { "SmallRedExplosion", "BigRedExplosion", "blueExplosion", "greenExplosion", "bombExplosion" })
 			Prefab(name, "Untagged", typeof(ExplosionDestroy));
+		Prefab("impact", "Untagged", typeof(Impact));
 		Prefab("Shreads", "Untagged");
 		Prefab("ShreadsScale", "Untagged");
 		Prefab("chart", "chart");
