@@ -1,5 +1,6 @@
 // The start: one level played through the stand-in, printing the HUD as it changes.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -38,9 +39,12 @@ public static class Program
 			Watch(0.2f);
 		}
 
-		Console.WriteLine("-- the player picks up a chart and the donut, then runs into a droid bullet");
-		Scene.Contact(Scene.player.gameObject, ObjectPool.current.GetObject("chart"));
-		Scene.Contact(Scene.player.gameObject, ObjectPool.current.GetObject("donut"));
+		Console.WriteLine("-- the player runs over what the droids dropped (charts, the donut), then into a droid bullet");
+		foreach (GameObject drop in StandIn.objects.Where(g => (g.tag == "chart" || g.tag == "donut") && g.activeSelf).ToArray())
+		{
+			Scene.Contact(Scene.player.gameObject, drop);
+			Watch(0.2f);
+		}
 		Scene.Contact(Scene.player.gameObject, ObjectPool.current.GetObject("bullet"));
 		Watch(0.5f);
 

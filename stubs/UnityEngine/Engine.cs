@@ -85,17 +85,14 @@ namespace UnityEngine
 		public float GetLayerWeight(int layerIndex) { return weights.TryGetValue(layerIndex, out float w) ? w : 0; }
 	}
 
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Impulse }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
 
-		/// <summary>An impulse changes the velocity at once (mass 1); a force over this frame.</summary>
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
-		}
+		/// <summary>An impulse changes the velocity at once (mass 1).</summary>
+		public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force; }
 	}
 
 	public class Collider2D : Behaviour { }

@@ -93,6 +93,11 @@ namespace UnityEngine
 		static void LoadNow(int index)
 		{
 			pendingLevel = null;
+			if (index < 0 || index >= scenes.Count)
+			{
+				Log("Scene " + index + " couldn't be loaded: it is not in the build table.");
+				return;
+			}
 			foreach (GameObject g in objects.ToArray())
 				if (g.transform.parent == null && !g.transform.root.gameObject.kept) DestroyNow(g);
 			Application.loadedLevel = index;
