@@ -239,4 +239,25 @@ public class EnemyTests : LevelTest
 		Assert.True(propeller == null);
 		NoScriptErrors();
 	}
+
+	[Fact]
+	public void PathsCarryTheirEnemiesInAndOut()
+	{
+		Level();
+		MonoBehaviour onPath = Spawn(typeof(Enemy03)), big = Spawn(typeof(Enemy05), 9), white = Spawn(typeof(Enemy06), 12);
+		Transform path = onPath.transform.parent, bigBase = big.transform.parent, whiteBase = white.transform.parent;
+		Run(0.1f);
+		foreach (MonoBehaviour enemy in new[] { onPath, big, white }) Start(enemy);
+		Assert.True(path.position.x > 6 && bigBase.position.x > 9 && whiteBase.position.x > 12);
+
+		Scene.Shoot(onPath.gameObject, "bullet");
+		Scene.Shoot(onPath.gameObject, "bullet");
+		Run(0.1f);
+		float stopped = path.position.x;
+		Run(10f);
+		Assert.Equal(stopped, path.position.x);
+		float bigIn = bigBase.position.x, whiteIn = whiteBase.position.x;
+		Run(1f);
+		Assert.True(bigBase.position.x < bigIn && whiteBase.position.x < whiteIn, "they fly out the way they came");
+	}
 }

@@ -135,8 +135,8 @@ public class HazardTests : LevelTest
 		Level();
 		BomberBullet bomb = Scene.Add<BomberBullet>("Bomb", x: 5), shotBomb = Scene.Add<BomberBullet>("Bomb", x: 7);
 		BomberEnemyChild drone = Scene.Add<BomberEnemyChild>("Drone", x: 9);
-		StandIn.Frame();
-		float x = drone.transform.position.x;
+		Run(0.5f);
+		Assert.True(drone.transform.position.x > 9);
 		int blasts = Active("bombExplosion");
 		bomb.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D());
 		foreach (MonoBehaviour target in new MonoBehaviour[] { shotBomb, drone })
