@@ -11,7 +11,6 @@ public static class Scene
 	public static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 	public static Player player;
 	public static UIManager hud;
-	public static Medals medals;
 	public static GameObject activator;
 
 	/// <summary>An object with the script T, built inactive, set up, then activated as a loaded scene is.</summary>
@@ -107,7 +106,7 @@ public static class Scene
 		Add<ObjectPool>("ObjectPool", setup: pool => pool.templates = new List<GameObject>(prefabs.Values));
 
 		player = Add<Player>("Player", "Player");
-		medals = Add<Medals>("Medals", setup: m => { m.level = level; m.platinumScore = platinum; m.goldScore = gold; m.silverScore = silver; m.bronzeScore = bronze; });
+		Add<Medals>("Medals", setup: m => { m.level = level; m.platinumScore = platinum; m.goldScore = gold; m.silverScore = silver; m.bronzeScore = bronze; });
 		hud = Add<UIManager>("UI Root", setup: Hud);
 
 		GameObject door = Blank("EndDoor", "endDoor", 200, 0);
