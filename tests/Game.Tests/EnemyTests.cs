@@ -67,21 +67,6 @@ public class EnemyTests : LevelTest
 		Run(parent.tag == "group" ? 3.2f : 1f);
 	}
 
-	static int Points(MonoBehaviour enemy)
-	{
-		return ((EnemyProperties)enemy.GetType().GetField("enemy").GetValue(enemy)).points;
-	}
-
-	static int Life(MonoBehaviour enemy)
-	{
-		return ((EnemyProperties)enemy.GetType().GetField("enemy").GetValue(enemy)).life;
-	}
-
-	static int Active(string name)
-	{
-		return StandIn.objects.Count(g => g.name == name && g.activeSelf);
-	}
-
 	static int Explosions()
 	{
 		return new[] { "SmallRedExplosion", "BigRedExplosion", "blueExplosion", "greenExplosion" }.Sum(Active);
@@ -97,7 +82,7 @@ public class EnemyTests : LevelTest
 			MonoBehaviour enemy = Spawn(type);
 			Run(0.1f);
 			Start(enemy);
-			int points = Points(enemy), blasts = Explosions();
+			int points = Props(enemy).points, blasts = Explosions();
 			for (int shots = 0; shots < 12 && enemy != null; shots++)
 			{
 				Scene.Shoot(enemy.gameObject, "bullet");
@@ -105,7 +90,7 @@ public class EnemyTests : LevelTest
 			}
 			score += points;
 			Assert.True(Explosions() > blasts, type.Name + " left no explosion");
-			bool turretLeftStanding = (type == typeof(Enemy12) || type == typeof(Enemy13) || type == typeof(Enemy30)) && Life(enemy) < 1;
+			bool turretLeftStanding = (type == typeof(Enemy12) || type == typeof(Enemy13) || type == typeof(Enemy30)) && Props(enemy).life < 1;
 			Assert.True(enemy == null || turretLeftStanding, type.Name + " was not destroyed");
 			Assert.Equal(score.ToString(), Hud.score.text);
 		}
@@ -132,7 +117,7 @@ public class EnemyTests : LevelTest
 		Run(0.1f);
 		GameObject shot = Scene.Shoot(enemy.gameObject, "bullet");
 		Run(0.1f);
-		Assert.Equal(2, Life(enemy));
+		Assert.Equal(2, Props(enemy).life);
 		Assert.True(shot.activeSelf);
 	}
 
@@ -147,7 +132,7 @@ public class EnemyTests : LevelTest
 			Start(enemy);
 			int explosions = Active("SmallRedExplosion");
 			GameObject shot = Scene.Shoot(enemy.gameObject, kind);
-			Assert.Equal(5 - cost, Life(enemy));
+			Assert.Equal(5 - cost, Props(enemy).life);
 			Assert.Equal(staysActive, shot.activeSelf);
 			if (kind == "shotGunProj") Assert.Equal(explosions + 1, Active("SmallRedExplosion"));
 		}

@@ -6,13 +6,6 @@ using Xunit;
 
 public class HazardTests : LevelTest
 {
-	static int Active(string name) { return StandIn.objects.Count(g => g.name == name && g.activeSelf); }
-
-	static EnemyProperties Props(MonoBehaviour target)
-	{
-		return (EnemyProperties)target.GetType().GetFields().First(f => f.FieldType == typeof(EnemyProperties)).GetValue(target);
-	}
-
 	static MonoBehaviour Started(Type type, Action<MonoBehaviour> setup = null)
 	{
 		MonoBehaviour target = Scene.Add(type, type.Name, "Untagged", 5, 0, null, setup);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -34,5 +35,14 @@ public abstract class LevelTest : IDisposable
 	protected static void Run(float seconds) { Scene.Run(seconds); }
 	protected static UIManager Hud { get { return Scene.hud; } }
 	protected static GameObject PlayerObject { get { return Scene.player.gameObject; } }
+	/// <summary>How many objects of that name are active.</summary>
+	protected static int Active(string name) { return StandIn.objects.Count(g => g.name == name && g.activeSelf); }
+
+	/// <summary>The lives and points a script keeps.</summary>
+	protected static EnemyProperties Props(MonoBehaviour target)
+	{
+		return (EnemyProperties)target.GetType().GetFields().First(f => f.FieldType == typeof(EnemyProperties)).GetValue(target);
+	}
+
 	protected static void NoScriptErrors() { Assert.Empty(StandIn.log); }
 }
