@@ -18,6 +18,25 @@ public class GunManager : MonoBehaviour {
 		GunSelect (ttpGun);
 	}
 
+	void OnEnable()
+	{
+		UIManager.onPause += HandleonPause;
+	}
+
+	void OnDisable()
+	{
+		UIManager.onPause -= HandleonPause;
+	}
+
+	void HandleonPause(bool _isPaused)
+	{
+		if (_isPaused) {
+			guns[(int)ttpGun].SetActive(false);
+		} else {
+			GunSelect (ttpGun);
+		}
+	}
+
 	void GunSelect(SuitGunProps.GunType _guntype)
 	{
 		switch (_guntype) {
