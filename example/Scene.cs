@@ -2,6 +2,7 @@
 // game's scripts, fills their inspector fields, delivers contacts and runs frames.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -12,6 +13,9 @@ public static class Scene
 	public static Player player;
 	public static UIManager hud;
 	public static GameObject activator;
+	public static ItemSelctionManager picker;
+	public static ItemPreview preview;
+	public static LevelSelect levelSelect;
 
 	/// <summary>An object with the script T, built inactive, set up, then activated as a loaded scene is.</summary>
 	public static T Add<T>(string name, string tag = "Untagged", float x = 0, float y = 0, Transform parent = null, Action<T> setup = null)
@@ -88,7 +92,50 @@ public static class Scene
 		return go;
 	}
 
-	/// <summary>A level as the game's scenes join it: save manager, pool, player, medals, HUD, camera rig and end door.</summary>
+	/// <summary>Fills the row with children named 0, 1, 2…, each with a sprite, as the menu's grids hold them.</summary>
+	static UISprite[] Row(GameObject row, int count)
+	{
+		row.SetActive(true);
+		UISprite[] items = new UISprite[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject item = Blank(i.ToString(), "Untagged", i * 2, 0, row.transform);
+			items[i] = item.AddComponent<UISprite>();
+			items[i].spriteName = row.name + i;
+			item.SetActive(true);
+		}
+		return items;
+	}
+
+	/// <summary>The main menu: the gun and suit picker with its preview, the level select with its pop-up, an achievement button.</summary>
+	public static void Menu()
+	{
+		Add<SaveManager>("SaveManager", "SaveManager");
+		UICenterOnChild guns = Blank("Guns").AddComponent<UICenterOnChild>(), suits = Blank("Suits").AddComponent<UICenterOnChild>();
+		Row(guns.gameObject, 4);
+		Row(suits.gameObject, 8);
+		preview = Add<ItemPreview>("Preview", setup: p => { p.guns = Row(Blank("GunPreview"), 4).Select(g => g.gameObject).ToArray(); p.suits = Row(Blank("SuitPreview"), 8).Select(g => g.gameObject).ToArray(); });
+		picker = Add<ItemSelctionManager>("Picker", setup: p => { p.onChildCenterGun = guns; p.onChildCenterSuit = suits; });
+		picker.SelectionFrame.SetActive(true);
+		picker.okButton.SetActive(true);
+		UILevelButton popUp = Add<UILevelButton>("LevelPopUp", setup: p => p.BlackSplit = Blank("BlackSplit"));
+		popUp.PlayButton.SetActive(true);
+		popUp.CancelButton.SetActive(true);
+		levelSelect = Add<LevelSelect>("LevelSelect", setup: l => { l.popUp = popUp; l.levelButtons = Row(Blank("LevelButtons"), 31); });
+		Add<AchievmentManager>("Achievements");
+		Add<Achievments>("Gold suit", setup: a => a.id = 1);
+	}
+
+	/// <summary>An Enemy01 in its group, as the levels hold them: it starts when the activator meets the group.</summary>
+	public static GameObject GroupedEnemy01(float x, float y = 0)
+	{
+		GroupFollow group = Add<GroupFollow>("Group", "group", x, y, setup: g => g.enemies = new GameObject[0]);
+		GameObject enemy = Add<Enemy01>("Enemy01", "enemy", x, y, group.transform, e => e.gameObject.AddComponent<SWS.splineMove>()).gameObject;
+		group.enemies = new[] { enemy };
+		return enemy;
+	}
+
+	/// <summary>A level as the game's scenes join it: save manager, pool, player, medals, HUD, guns, camera rig and end door.</summary>
 	public static void Level(int level, int platinum = 100, int gold = 60, int silver = 30, int bronze = 10)
 	{
 		prefabs.Clear();
@@ -108,6 +155,7 @@ public static class Scene
 		player = Add<Player>("Player", "Player");
 		Add<Medals>("Medals", setup: m => { m.level = level; m.platinumScore = platinum; m.goldScore = gold; m.silverScore = silver; m.bronzeScore = bronze; });
 		hud = Add<UIManager>("UI Root", setup: Hud);
+		Add<GunManager>("Guns", setup: m => m.guns = Enumerable.Range(0, 4).Select(i => Blank("gun" + i, "Untagged", 0, 0, player.transform)).ToArray());
 
 		GameObject door = Blank("EndDoor", "endDoor", 200, 0);
 		door.AddComponent<BoxCollider2D>();
@@ -133,7 +181,7 @@ public static class Scene
 		cam.SetActive(true);
 	}
 
-	// The HUD's widgets; the screens start hidden with their buttons inside them.
+	// The HUD's widgets; the screens and gun icons start hidden, the screens with their buttons inside them.
 	static void Hud(UIManager ui)
 	{
 		Wire(ui);
@@ -151,6 +199,8 @@ public static class Scene
 			}
 		}
 		foreach (UISpriteAnimation heart in new[] { ui.HeartAnim_01, ui.HeartAnim_02, ui.HeartAnim_03 }) heart.enabled = false;
+		foreach (FieldInfo icon in typeof(UIManager).GetFields().Where(f => f.FieldType == typeof(UISprite) && f.Name.ToLower().Contains("gun")))
+			((UISprite)icon.GetValue(ui)).gameObject.SetActive(false);
 	}
 
 	static GameObject Field(MonoBehaviour script, string name)
