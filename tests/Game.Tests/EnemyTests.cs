@@ -58,12 +58,12 @@ public class EnemyTests : LevelTest
 		return drone;
 	}
 
-	/// <summary>Starts the enemy as the level does: the activator reaches its path or the enemy itself.</summary>
+	/// <summary>Starts the enemy as the level does: the activator reaches its path or group, and the enemy itself unless its group starts it.</summary>
 	static void Start(MonoBehaviour enemy)
 	{
 		GameObject parent = enemy.transform.parent.gameObject;
 		if (parent.tag != "Untagged") Scene.Contact(Scene.activator, parent);
-		Scene.Contact(enemy.gameObject, Scene.activator);
+		if (parent.tag != "group") Scene.Contact(enemy.gameObject, Scene.activator);
 		Run(parent.tag == "group" ? 3.2f : 1f);
 	}
 
@@ -72,17 +72,19 @@ public class EnemyTests : LevelTest
 		return new[] { "SmallRedExplosion", "BigRedExplosion", "blueExplosion", "greenExplosion" }.Sum(Active);
 	}
 
-	// Each of the family started, shot to death: its points reach the HUD, it blows up and is gone.
+	// The family in a level from its start, the player holding no donut; each started and shot to death:
+	// its points reach the HUD, it blows up, drops the donut and is gone.
 	void EveryOneFightsAndDies(Type[] family)
 	{
-		Level();
+		Scene.Level(0);
+		MonoBehaviour[] spawned = family.Select((type, i) => Spawn(type, 6 + 3 * i)).ToArray();
+		Run(0.1f);
 		int score = 0;
-		foreach (Type type in family)
+		foreach (MonoBehaviour enemy in spawned)
 		{
-			MonoBehaviour enemy = Spawn(type);
-			Run(0.1f);
+			Type type = enemy.GetType();
 			Start(enemy);
-			int points = Props(enemy).points, blasts = Explosions();
+			int points = Props(enemy).points, blasts = Explosions(), donuts = Active("donut");
 			for (int shots = 0; shots < 12 && enemy != null; shots++)
 			{
 				Scene.Shoot(enemy.gameObject, "bullet");
@@ -90,11 +92,11 @@ public class EnemyTests : LevelTest
 			}
 			score += points;
 			Assert.True(Explosions() > blasts, type.Name + " left no explosion");
+			Assert.True(Active("donut") > donuts, type.Name + " dropped no donut");
 			bool turretLeftStanding = (type == typeof(Enemy12) || type == typeof(Enemy13) || type == typeof(Enemy30)) && Props(enemy).life < 1;
 			Assert.True(enemy == null || turretLeftStanding, type.Name + " was not destroyed");
 			Assert.Equal(score.ToString(), Hud.score.text);
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -136,7 +138,6 @@ public class EnemyTests : LevelTest
 			Assert.Equal(staysActive, shot.activeSelf);
 			if (kind == "shotGunProj") Assert.Equal(explosions + 1, Active("SmallRedExplosion"));
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -192,7 +193,6 @@ public class EnemyTests : LevelTest
 			Run(0.15f);
 			Assert.Equal(0f, anim.GetLayerWeight(1));
 		}
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -222,7 +222,6 @@ public class EnemyTests : LevelTest
 		Assert.True(propeller.transform.position.y > y);
 		Run(2.5f);
 		Assert.True(propeller == null);
-		NoScriptErrors();
 	}
 
 	[Fact]

@@ -26,12 +26,13 @@ public class HudTests : LevelTest
 	}
 
 	[Fact]
-	public void Enemy01StartedByTheActivatorDiesOfTwoBulletsAndTheHudScoreReads15()
+	public void Enemy01StartedByItsGroupDiesOfTwoBulletsAndTheHudScoreReads15()
 	{
 		Level();
-		GameObject enemy = Scene.Add<Enemy01>("Enemy01", "enemy", 5).gameObject;
+		GameObject enemy = Scene.GroupedEnemy01(5);
 		Run(0.1f);
-		Scene.Contact(enemy, Scene.activator);
+		Scene.Contact(Scene.activator, enemy.transform.parent.gameObject);
+		Run(3.1f);
 		Scene.Shoot(enemy, "bullet");
 		Run(0.2f);
 		Scene.Shoot(enemy, "bullet");
@@ -39,7 +40,6 @@ public class HudTests : LevelTest
 
 		Assert.Equal("15", Hud.score.text);
 		Assert.True(enemy == null);
-		NoScriptErrors();
 	}
 
 	[Fact]
@@ -93,18 +93,19 @@ public class HudTests : LevelTest
 	}
 
 	[Theory]
-	[InlineData(SuitGunProps.GunType.Normal, new[] { "normalGunSprite_01", "normalGunSprite_02", "normalGunSprite_03" })]
-	[InlineData(SuitGunProps.GunType.Lazer, new[] { "lazerGunSprite_01", "lazerGunSprite_02", "lazerGunSprite_03" })]
-	[InlineData(SuitGunProps.GunType.Shotgun, new[] { "shotgunSprite_01", "shotgunSprite_02", "shotgunSprite_03" })]
-	[InlineData(SuitGunProps.GunType.gun04, new[] { "machineGun_01", "machineGun_02", "machineGun_03" })]
-	public void TheSavedGunShowsItsIconAndEveryHundredChartsTheNextLevel(SuitGunProps.GunType gun, string[] icons)
+	[InlineData(SuitGunProps.GunType.Normal, "normalGunSprite_0")]
+	[InlineData(SuitGunProps.GunType.Lazer, "lazerGunSprite_0")]
+	[InlineData(SuitGunProps.GunType.Shotgun, "shotgunSprite_0")]
+	[InlineData(SuitGunProps.GunType.gun04, "machineGun_0")]
+	public void TheSavedGunShowsOnlyItsIconAndEveryHundredChartsTheNextLevel(SuitGunProps.GunType gun, string icon)
 	{
 		SaveLoad.SaveJson(new List<SuitGunProps> { new SuitGunProps(gun, SuitGunProps.SuitType.Normal) }, SaveLoad.Options.Options);
 		Level();
-		foreach (string icon in icons)
+		string[] icons = { "normalGunSprite_0", "lazerGunSprite_0", "shotgunSprite_0", "machineGun_0" };
+		for (int level = 1; level <= 3; level++)
 		{
-			UISprite shown = (UISprite)typeof(UIManager).GetField(icon).GetValue(Hud);
-			Assert.True(shown.gameObject.activeSelf, icon);
+			string[] shown = icons.SelectMany(i => new[] { i + 1, i + 2, i + 3 }).Where(i => ((UISprite)typeof(UIManager).GetField(i).GetValue(Hud)).gameObject.activeSelf).ToArray();
+			Assert.Equal(new[] { icon + level }, shown);
 			for (int i = 0; i < 100; i++) Scene.Contact(PlayerObject, ObjectPool.current.GetObject("chart"));
 		}
 	}
@@ -113,12 +114,13 @@ public class HudTests : LevelTest
 	public void PauseResumeAndTheTutorialPanels()
 	{
 		Level();
+		GameObject gun = PlayerObject.transform.GetChild(0).gameObject;
 		Click(Hud.pauseButton.gameObject);
 		Assert.True(Hud.PauseScreen.activeSelf);
-		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal((0f, false), (Time.timeScale, gun.activeSelf));
 		Click(Hud.resumeButton);
 		Assert.False(Hud.PauseScreen.activeSelf);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal((1f, true), (Time.timeScale, gun.activeSelf));
 
 		Hit("gunTut");
 		Assert.True(Hud.TutPanel.activeSelf);

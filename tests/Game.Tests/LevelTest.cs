@@ -19,10 +19,13 @@ public abstract class LevelTest : IDisposable
 		UnityEngine.Random.InitState(1);
 	}
 
+	/// <summary>Fails the test when a script threw (Unity's console would show it).</summary>
 	public void Dispose()
 	{
+		string[] errors = StandIn.log.ToArray();
 		StandIn.Clear();
 		if (Directory.Exists(saves)) Directory.Delete(saves, true);
+		Assert.Empty(errors);
 	}
 
 	/// <summary>A level with its player, pool, medals, HUD and camera, after its first frame.</summary>
@@ -43,6 +46,4 @@ public abstract class LevelTest : IDisposable
 	{
 		return (EnemyProperties)target.GetType().GetFields().First(f => f.FieldType == typeof(EnemyProperties)).GetValue(target);
 	}
-
-	protected static void NoScriptErrors() { Assert.Empty(StandIn.log); }
 }

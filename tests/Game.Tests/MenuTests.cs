@@ -12,17 +12,8 @@ public class MenuTests : LevelTest
 		SaveLoad.SaveJson(Enumerable.Range(0, 31).Select(record).ToList(), SaveLoad.Options.Levels);
 	}
 
-	static UICenterOnChild Carousel(string name, int items)
-	{
-		UICenterOnChild center = Scene.Add<UICenterOnChild>(name);
-		for (int i = 0; i < items; i++)
-		{
-			GameObject item = Scene.Blank(i.ToString(), "Untagged", i * 2, 0, center.transform);
-			item.AddComponent<UISprite>().spriteName = "item" + i;
-			item.SetActive(true);
-		}
-		return center;
-	}
+	/// <summary>The indices of the items shown.</summary>
+	static string Shown(GameObject[] items) { return string.Join(",", Enumerable.Range(0, items.Length).Where(i => items[i].activeSelf)); }
 
 	[Fact]
 	public void TheSplashLoadsTheStartMenuAfterThreeSeconds()
@@ -37,42 +28,27 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
-	public void ThePickerShowsLockedSuitsCentresTheSavedChoiceAndSavesANewOne()
+	public void ThePickerShowsLockedSuitsPreviewsTheSavedChoiceAndSavesANewOne()
 	{
 		SaveLoad.SaveJson(new List<SuitGunProps> { new SuitGunProps(SuitGunProps.GunType.Lazer, SuitGunProps.SuitType.Bee) }, SaveLoad.Options.Options);
 		SaveLoad.SaveJson(Enumerable.Range(0, 8).Select(i => new SuitUnlocker { isUnlocked = i == 0 || i == 2 ? 1 : 0, suitLocked = i + "(locked)", suitUnlocked = i.ToString() }).ToList(), SaveLoad.Options.Suits);
-		List<string> shown = new List<string>();
-		ItemSelctionManager.OnGunChange gunShown = g => shown.Add("gun " + g);
-		ItemSelctionManager.OnSuitChange suitShown = s => shown.Add("suit " + s);
-		ItemSelctionManager.onGunChange += gunShown;
-		ItemSelctionManager.onSuitChange += suitShown;
-		try
-		{
-			Saves();
-			UICenterOnChild guns = Carousel("Guns", 4), suits = Carousel("Suits", 8);
-			ItemSelctionManager picker = Scene.Add<ItemSelctionManager>("Picker", setup: p => { p.onChildCenterGun = guns; p.onChildCenterSuit = suits; });
-			picker.SelectionFrame.SetActive(true);
-			picker.okButton.SetActive(true);
-			Run(0.6f);
+		Scene.Menu();
+		ItemSelctionManager picker = Scene.picker;
+		Run(0.6f);
 
-			Assert.Equal(new[] { "gun 2", "suit 2" }, shown);
-			Assert.False(picker.SelectionFrame.activeSelf);
-			string[] names = Enumerable.Range(0, 8).Select(i => suits.transform.GetChild(i).name + ":" + suits.transform.GetChild(i).GetComponent<UISprite>().spriteName).ToArray();
-			Assert.Equal(new[] { "0:item0", "1(locked):Suit_Locked", "2:item2", "3(locked):Suit_Locked" }, names.Take(4));
+		Assert.Equal(("2", "2"), (Shown(Scene.preview.guns), Shown(Scene.preview.suits)));
+		Assert.False(picker.SelectionFrame.activeSelf);
+		Transform guns = picker.onChildCenterGun.transform, suits = picker.onChildCenterSuit.transform;
+		string[] names = Enumerable.Range(0, 8).Select(i => suits.GetChild(i).name + ":" + suits.GetChild(i).GetComponent<UISprite>().spriteName).ToArray();
+		Assert.Equal(new[] { "0:Suits0", "1(locked):Suit_Locked", "2:Suits2", "3(locked):Suit_Locked" }, names.Take(4));
 
-			guns.CenterOn(guns.transform.GetChild(3));
-			suits.CenterOn(suits.transform.GetChild(7));
-			picker.okButton.SendMessage("OnClick");
-			SuitGunProps saved = SaveLoad.LoadJson<SuitGunProps>(SaveLoad.Options.Options)[0];
-			Assert.Equal((SuitGunProps.GunType.gun04, SuitGunProps.SuitType.Bee), (saved.gunType, saved.suitType));
-			Assert.Contains("SaveSelection", SoundManager.playing);
-			Assert.Equal("gun 3", shown.Last());
-		}
-		finally
-		{
-			ItemSelctionManager.onGunChange -= gunShown;
-			ItemSelctionManager.onSuitChange -= suitShown;
-		}
+		picker.onChildCenterGun.CenterOn(guns.GetChild(3));
+		picker.onChildCenterSuit.CenterOn(suits.GetChild(7));
+		picker.okButton.SendMessage("OnClick");
+		SuitGunProps saved = SaveLoad.LoadJson<SuitGunProps>(SaveLoad.Options.Options)[0];
+		Assert.Equal((SuitGunProps.GunType.gun04, SuitGunProps.SuitType.Bee), (saved.gunType, saved.suitType));
+		Assert.Contains("SaveSelection", SoundManager.playing);
+		Assert.Equal(("3", "2"), (Shown(Scene.preview.guns), Shown(Scene.preview.suits)));
 	}
 
 	[Fact]
@@ -88,22 +64,17 @@ public class MenuTests : LevelTest
 	[Fact]
 	public void AnAchievementUnlocksItsSuitSavesItAndRefreshesThePicker()
 	{
-		StandIn.AddScene("MainMenu", () => { });
+		StandIn.AddScene("MainMenu", Scene.Menu);
 		Application.LoadLevel("MainMenu");
-		StandIn.Frame();
-		Saves();
-		UICenterOnChild suits = Carousel("Suits", 8);
-		Scene.Add<ItemSelctionManager>("Picker", setup: p => { p.onChildCenterGun = Carousel("Guns", 4); p.onChildCenterSuit = suits; });
-		Scene.Add<AchievmentManager>("Achievements");
-		Scene.Add<Achievments>("Gold suit", setup: a => a.id = 1);
-		StandIn.Frame();
-		Assert.Equal("Suit_Locked", suits.transform.GetChild(1).GetComponent<UISprite>().spriteName);
+		Run(0.1f);
+		Transform gold = Scene.picker.onChildCenterSuit.transform.GetChild(1);
+		Assert.Equal("Suit_Locked", gold.GetComponent<UISprite>().spriteName);
 
 		GUILayout.Press("Achieve");
 		StandIn.Frame();
 		Assert.Equal(1, SaveLoad.LoadJson<SuitUnlocker>(SaveLoad.Options.Suits)[1].isUnlocked);
 		Assert.Equal(1, GameObject.FindWithTag("SaveManager").GetComponent<SaveManager>().GetSuitUnlockList()[1].isUnlocked);
-		Assert.Equal(("1", "Suit_Gold"), (suits.transform.GetChild(1).name, suits.transform.GetChild(1).GetComponent<UISprite>().spriteName));
+		Assert.Equal(("1", "Suit_Gold"), (gold.name, gold.GetComponent<UISprite>().spriteName));
 	}
 
 	[Theory]
@@ -127,29 +98,30 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
-	public void TheLevelPopUpShowsTheRecordAndPlayLoadsTheLevel()
+	public void AnUnlockedLevelsButtonOpensThePopUpWithItsRecordAndPlayLoadsTheLevel()
 	{
 		StandIn.AddScene("MainMenu", () => { });
 		StandIn.AddScene("Level1", () => { });
 		StandIn.AddScene("Level2", () => { });
-		UILevelButton popUp = Scene.Add<UILevelButton>("LevelPopUp", setup: p => p.BlackSplit = Scene.Blank("BlackSplit"));
-		popUp.PlayButton.SetActive(true);
-		popUp.CancelButton.SetActive(true);
-		Assert.True(popUp.BlackSplit.activeSelf);
+		SaveLevels(i => new GeneralProperties(i, "LevelIcon_" + (i + 1), "Area", (i + 1).ToString(), "LevelIcon_Locked", i == 1 ? "Gold" : "None", i == 1 ? 1 : 0, i < 2 ? 1 : 0, i == 1 ? 350 : 0));
+		Scene.Menu();
 		StandIn.Frame();
+		UILevelButton popUp = Scene.levelSelect.popUp;
+		UISprite[] buttons = Scene.levelSelect.levelButtons;
+		System.Func<string[]> shown = () => new[] { popUp.lvlIcon.spriteName, popUp.areaTop.text, popUp.areaNumShadow.text, popUp.scoreTop.text, popUp.scoreShadow.text, popUp.donut.spriteName, popUp.medal.spriteName };
+		Assert.Equal(new[] { "LevelIcon_1", "LevelIcon_2", "LevelIcon_Locked" }, buttons.Take(3).Select(b => b.spriteName));
 		Assert.False(popUp.gameObject.activeSelf || popUp.BlackSplit.activeSelf);
 
-		popUp.InitLevel(1, "LevelIcon_2", "Area", "2", "0", 1, "Gold");
-		popUp.gameObject.SetActive(true);
-		Assert.True(popUp.BlackSplit.activeSelf);
-		Assert.Equal(new[] { "LevelIcon_2", "Area", "2", "-", "LevelSelect_Donut(Full)", "LevelSelect_Medal(Gold)" },
-			new[] { popUp.lvlIcon.spriteName, popUp.areaTop.text, popUp.areaNumTop.text, popUp.scoreTop.text, popUp.donut.spriteName, popUp.medal.spriteName });
-		popUp.InitLevel(1, "LevelIcon_2", "Area", "2", "350", 0, "None");
-		Assert.Equal(new[] { "350", "LevelSelect_Donut(Empty)", "LevelSelect_Medal(Empty)" }, new[] { popUp.scoreShadow.text, popUp.donut.spriteName, popUp.medal.spriteName });
-
-		popUp.CancelButton.SendMessage("OnClick");
+		buttons[2].gameObject.SendMessage("OnClick");
 		Assert.False(popUp.gameObject.activeSelf);
-		popUp.gameObject.SetActive(true);
+		buttons[0].gameObject.SendMessage("OnClick");
+		Assert.True(popUp.BlackSplit.activeSelf);
+		Assert.Equal(new[] { "LevelIcon_1", "Area", "1", "-", "-", "LevelSelect_Donut(Empty)", "LevelSelect_Medal(Empty)" }, shown());
+		popUp.CancelButton.SendMessage("OnClick");
+		Assert.False(popUp.gameObject.activeSelf || popUp.BlackSplit.activeSelf);
+
+		buttons[1].gameObject.SendMessage("OnClick");
+		Assert.Equal(new[] { "LevelIcon_2", "Area", "2", "350", "350", "LevelSelect_Donut(Full)", "LevelSelect_Medal(Gold)" }, shown());
 		popUp.PlayButton.SendMessage("OnClick");
 		Assert.True(popUp.LoadingScreen.activeSelf);
 		Assert.Contains("GeneralButton", SoundManager.playing);
