@@ -1,6 +1,5 @@
 // The start: the splash, the menus and one level played through the stand-in, printing each screen as it changes.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -74,17 +73,10 @@ public static class Program
 		extinguisher = Scene.Add<Extinguisher>("Extinguisher", "Untagged", 18, -1).gameObject;
 	}
 
-	/// <summary>The indices of the items shown, or "-".</summary>
-	static string Shown(IEnumerable<GameObject> items)
-	{
-		string shown = string.Join(",", items.Select((g, i) => g.activeSelf ? i.ToString() : null).Where(i => i != null));
-		return shown == "" ? "-" : shown;
-	}
-
 	static string Menu()
 	{
 		UILevelButton popUp = Scene.levelSelect.popUp;
-		return "MENU  preview gun " + Shown(Scene.preview.guns) + " suit " + Shown(Scene.preview.suits)
+		return "MENU  preview gun " + Scene.Shown(Scene.preview.guns) + " suit " + Scene.Shown(Scene.preview.suits)
 			+ " | selection frame " + (Scene.picker.SelectionFrame.activeSelf ? "shown" : "hidden")
 			+ " | levels " + string.Join(" ", Scene.levelSelect.levelButtons.Take(3).Select(b => b.spriteName)) + " …"
 			+ (popUp.gameObject.activeSelf ? " | POP-UP " + string.Join(" ", popUp.lvlIcon.spriteName, popUp.areaTop.text, popUp.areaNumTop.text, "score " + popUp.scoreTop.text, popUp.donut.spriteName, popUp.medal.spriteName) : "");
@@ -96,7 +88,7 @@ public static class Program
 		return "HUD  score " + ui.score.text + " | high score " + ui.curHighscore.text + " | charts " + ui.chartAmount.text
 			+ " (bar " + ui.chartProgress.value.ToString("0.00") + ") | hearts lost " + (ui.HeartAnim_03.enabled ? 1 : 0) + (ui.HeartAnim_02.enabled ? 1 : 0) + (ui.HeartAnim_01.enabled ? 1 : 0)
 			+ " | donut " + (ui.donut.spriteName == "" ? "-" : ui.donut.spriteName) + " | medal " + ui.MedalSprite.spriteName
-			+ " | gun " + Shown(Enumerable.Range(0, 4).Select(i => Scene.player.transform.GetChild(i).gameObject))
+			+ " | gun " + Scene.Shown(Enumerable.Range(0, 4).Select(i => Scene.player.transform.GetChild(i).gameObject))
 			+ (ui.PauseScreen.activeSelf ? " | PAUSED (time scale " + Time.timeScale + ")" : "")
 			+ (ui.MedalHolder.activeSelf ? " | FINISH SCREEN score " + ui.finScore.text : "");
 	}

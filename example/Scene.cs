@@ -230,6 +230,13 @@ public static class Scene
 		return shot;
 	}
 
+	/// <summary>The indices of the items shown, or "-".</summary>
+	public static string Shown(IEnumerable<GameObject> items)
+	{
+		string shown = string.Join(",", items.Select((g, i) => g.activeSelf ? i.ToString() : null).Where(i => i != null));
+		return shown == "" ? "-" : shown;
+	}
+
 	public static void Run(float seconds)
 	{
 		for (float t = 0; t < seconds; t += 1f / 60f) StandIn.Frame();

@@ -12,9 +12,6 @@ public class MenuTests : LevelTest
 		SaveLoad.SaveJson(Enumerable.Range(0, 31).Select(record).ToList(), SaveLoad.Options.Levels);
 	}
 
-	/// <summary>The indices of the items shown.</summary>
-	static string Shown(GameObject[] items) { return string.Join(",", Enumerable.Range(0, items.Length).Where(i => items[i].activeSelf)); }
-
 	[Fact]
 	public void TheSplashLoadsTheStartMenuAfterThreeSeconds()
 	{
@@ -36,7 +33,7 @@ public class MenuTests : LevelTest
 		ItemSelctionManager picker = Scene.picker;
 		Run(0.6f);
 
-		Assert.Equal(("2", "2"), (Shown(Scene.preview.guns), Shown(Scene.preview.suits)));
+		Assert.Equal(("2", "2"), (Scene.Shown(Scene.preview.guns), Scene.Shown(Scene.preview.suits)));
 		Assert.False(picker.SelectionFrame.activeSelf);
 		Transform guns = picker.onChildCenterGun.transform, suits = picker.onChildCenterSuit.transform;
 		string[] names = Enumerable.Range(0, 8).Select(i => suits.GetChild(i).name + ":" + suits.GetChild(i).GetComponent<UISprite>().spriteName).ToArray();
@@ -48,7 +45,7 @@ public class MenuTests : LevelTest
 		SuitGunProps saved = SaveLoad.LoadJson<SuitGunProps>(SaveLoad.Options.Options)[0];
 		Assert.Equal((SuitGunProps.GunType.gun04, SuitGunProps.SuitType.Bee), (saved.gunType, saved.suitType));
 		Assert.Contains("SaveSelection", SoundManager.playing);
-		Assert.Equal(("3", "2"), (Shown(Scene.preview.guns), Shown(Scene.preview.suits)));
+		Assert.Equal(("3", "2"), (Scene.Shown(Scene.preview.guns), Scene.Shown(Scene.preview.suits)));
 	}
 
 	[Fact]
