@@ -152,6 +152,7 @@ public class Player : MonoBehaviour {
 
 	void Start () {
 		SaveManager saveMan = GameObject.FindWithTag("SaveManager").GetComponent<SaveManager>();
+		saveMan.RenewOptionList();
 		switch (saveMan.GetGun()) {
 		case SuitGunProps.GunType.Lazer:
 			gunIcon = 3;

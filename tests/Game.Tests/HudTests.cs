@@ -101,11 +101,9 @@ public class HudTests : LevelTest
 	{
 		SaveLoad.SaveJson(new List<SuitGunProps> { new SuitGunProps(gun, SuitGunProps.SuitType.Normal) }, SaveLoad.Options.Options);
 		Level();
-		string[] icons = { "normalGunSprite_0", "lazerGunSprite_0", "shotgunSprite_0", "machineGun_0" };
 		for (int level = 1; level <= 3; level++)
 		{
-			string[] shown = icons.SelectMany(i => new[] { i + 1, i + 2, i + 3 }).Where(i => ((UISprite)typeof(UIManager).GetField(i).GetValue(Hud)).gameObject.activeSelf).ToArray();
-			Assert.Equal(new[] { icon + level }, shown);
+			Assert.Equal(new[] { icon + level }, GunIcons());
 			for (int i = 0; i < 100; i++) Scene.Contact(PlayerObject, ObjectPool.current.GetObject("chart"));
 		}
 	}

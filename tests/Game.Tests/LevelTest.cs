@@ -41,6 +41,13 @@ public abstract class LevelTest : IDisposable
 	/// <summary>How many objects of that name are active.</summary>
 	protected static int Active(string name) { return StandIn.objects.Count(g => g.name == name && g.activeSelf); }
 
+	/// <summary>The HUD's gun icons that show.</summary>
+	protected static string[] GunIcons()
+	{
+		string[] icons = { "normalGunSprite_0", "lazerGunSprite_0", "shotgunSprite_0", "machineGun_0" };
+		return icons.SelectMany(i => new[] { i + 1, i + 2, i + 3 }).Where(i => ((UISprite)typeof(UIManager).GetField(i).GetValue(Hud)).gameObject.activeSelf).ToArray();
+	}
+
 	/// <summary>The lives and points a script keeps.</summary>
 	protected static EnemyProperties Props(MonoBehaviour target)
 	{

@@ -46,6 +46,11 @@ public class MenuTests : LevelTest
 		Assert.Equal((SuitGunProps.GunType.gun04, SuitGunProps.SuitType.Bee), (saved.gunType, saved.suitType));
 		Assert.Contains("SaveSelection", SoundManager.playing);
 		Assert.Equal(("3", "2"), (Scene.Shown(Scene.preview.guns), Scene.Shown(Scene.preview.suits)));
+
+		StandIn.AddScene("Level1", () => Scene.Level(0));
+		Application.LoadLevel("Level1");
+		Run(0.1f);
+		Assert.Equal(new[] { "machineGun_01" }, GunIcons());
 	}
 
 	[Fact]
