@@ -176,6 +176,22 @@ public class EnemyTests : LevelTest
 		int bullets = Active("bullet");
 		green.gameObject.SendMessage("Shoot");
 		Assert.Equal(bullets + 1, Active("bullet"));
+
+		// The round droids leave out their first muzzle on one shot and their fifth on the next.
+		foreach (Type type in new[] { typeof(Enemy27), typeof(Enemy28), typeof(Enemy29) })
+		{
+			MonoBehaviour round = Spawn(type, 12);
+			GameObject[] muzzles = Enumerable.Range(0, 5).Select(i => Scene.Blank("muzzle", "Untagged", 12, 10 + i, round.transform)).ToArray();
+			type.GetField("bulletPos").SetValue(round, muzzles);
+			Run(0.1f);
+			foreach (int left in new[] { 0, 4, 0 })
+			{
+				GameObject[] before = StandIn.objects.Where(g => g.name == "bullet" && g.activeSelf).ToArray();
+				round.gameObject.SendMessage("Shoot");
+				float[] fired = StandIn.objects.Where(g => g.name == "bullet" && g.activeSelf && !before.Contains(g)).Select(g => g.transform.position.y - 10).ToArray();
+				Assert.Equal(Enumerable.Range(0, 5).Where(i => i != left).Select(i => (float)i), fired.OrderBy(y => y));
+			}
+		}
 	}
 
 	[Fact]

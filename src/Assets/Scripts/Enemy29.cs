@@ -150,8 +150,8 @@ public class Enemy29 : MonoBehaviour {
 					objBullet.transform.rotation = bulletPos[i].transform.rotation;
 					objBullet.SetActive(true);
 				}
-				timesPass = 0;
 			}
+			if(timesPass == 2) timesPass = 0;
 		} 
 	}
 

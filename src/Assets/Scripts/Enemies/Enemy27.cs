@@ -237,8 +237,8 @@ public class Enemy27 : MonoBehaviour
                         tmpBullet.SetActive(true);
                     }
                 }
-                timesPass = 0;
             }
+            if (timesPass == 2) timesPass = 0;
         }
     }
 

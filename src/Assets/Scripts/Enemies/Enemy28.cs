@@ -231,8 +231,8 @@ public class Enemy28 : MonoBehaviour
                         tmpBullet.SetActive(true);
                     }
                 }
-                timesPass = 0;
             }
+            if (timesPass == 2) timesPass = 0;
         }
     }
 
