@@ -181,7 +181,7 @@ public static class Scene
 		cam.SetActive(true);
 	}
 
-	// The HUD's widgets; the screens and gun icons start hidden, the screens with their buttons inside them.
+	// The HUD's widgets; the screens start hidden with their buttons inside them, the gun icons all shown.
 	static void Hud(UIManager ui)
 	{
 		Wire(ui);
@@ -199,8 +199,6 @@ public static class Scene
 			}
 		}
 		foreach (UISpriteAnimation heart in new[] { ui.HeartAnim_01, ui.HeartAnim_02, ui.HeartAnim_03 }) heart.enabled = false;
-		foreach (FieldInfo icon in typeof(UIManager).GetFields().Where(f => f.FieldType == typeof(UISprite) && f.Name.ToLower().Contains("gun")))
-			((UISprite)icon.GetValue(ui)).gameObject.SetActive(false);
 	}
 
 	static GameObject Field(MonoBehaviour script, string name)

@@ -455,6 +455,9 @@ public class UIManager : MonoBehaviour
 
     void HandleonGunChange( int gunType)
     {
+        machineGun_01.gameObject.SetActive(false);
+        machineGun_02.gameObject.SetActive(false);
+        machineGun_03.gameObject.SetActive(false);
         switch (gunType)
         {
             case 0:
