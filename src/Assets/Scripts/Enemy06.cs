@@ -232,6 +232,7 @@ public class Enemy06 : MonoBehaviour
 		canShoot = false;
 		goStreat = true;
 		enemy.speed = 4f;
+		normalPath.ChangeSpeed(enemy.speed);
 		yield return new WaitForSeconds(0.5f);
 		for (int i = 0; i < 4; i++)
 		{

@@ -241,6 +241,7 @@ public class Enemy33 : MonoBehaviour
         canShoot = false;
         goStreat = true;
         enemy.speed = 4;
+        normalPath.ChangeSpeed(enemy.speed);
         yield return new WaitForSeconds(.5f);
         for (int i = 0; i < 4; i++)
         {

@@ -190,6 +190,7 @@ public class Enemy35 : MonoBehaviour {
 		canShoot = false;
 		goStreat = true;
 		enemy.speed = 4f;
+		normalPath.ChangeSpeed (enemy.speed);
 		yield return new WaitForSeconds (.5f);
 		//speed down
 		int i = 0;
