@@ -132,7 +132,7 @@ public class Enemy15 : MonoBehaviour {
 	}
 	void GiveCharts(){
 		
-		int c = UnityEngine.Random.Range (0, 2);
+		int c = UnityEngine.Random.Range (0, 4);
 		switch (c) {
 			case 0:
 				break;

@@ -131,7 +131,7 @@ public class Enemy17 : MonoBehaviour {
 	}
 	void GiveCharts(){
 		
-		int c = UnityEngine.Random.Range (0, 2);
+		int c = UnityEngine.Random.Range (0, 4);
 		switch (c) {
 			case 0:
 				break;

@@ -129,7 +129,7 @@ public class Enemy18 : MonoBehaviour {
 	}
 	void GiveCharts(){
 		
-		int c = UnityEngine.Random.Range (0, 2);
+		int c = UnityEngine.Random.Range (0, 4);
 		switch (c) {
 			case 0:
 				break;

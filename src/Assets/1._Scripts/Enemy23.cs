@@ -167,7 +167,7 @@ public class Enemy23 : MonoBehaviour
 
     void GiveCharts()
     {
-        int arrayPos = Random.Range(0, 2);
+        int arrayPos = Random.Range(0, 4);
         switch (arrayPos)
         {
             case 0:

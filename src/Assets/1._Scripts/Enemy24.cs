@@ -219,7 +219,7 @@ public class Enemy24 : MonoBehaviour {
     }
     void GiveCharts()
     {
-        int arrayPos = Random.Range(0, 2);
+        int arrayPos = Random.Range(0, 4);
         switch (arrayPos)
         {
             case 0:

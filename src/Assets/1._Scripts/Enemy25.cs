@@ -222,7 +222,7 @@ public class Enemy25 : MonoBehaviour {
 
     void GiveCharts()
     {
-        int arrayPos = Random.Range(0, 2);
+        int arrayPos = Random.Range(0, 4);
         switch (arrayPos)
         {
             case 0:

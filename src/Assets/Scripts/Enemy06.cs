@@ -279,7 +279,7 @@ public class Enemy06 : MonoBehaviour
 
 	private void GiveCharts()
 	{
-		int num = UnityEngine.Random.Range(0, 2);
+		int num = UnityEngine.Random.Range(0, 4);
 		switch (num)
 		{
 		case 1:

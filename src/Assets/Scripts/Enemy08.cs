@@ -186,7 +186,7 @@ public class Enemy08 : MonoBehaviour
 
 	private void GiveCharts()
 	{
-		int num = UnityEngine.Random.Range(0, 2);
+		int num = UnityEngine.Random.Range(0, 4);
 		switch (num)
 		{
 		case 1:

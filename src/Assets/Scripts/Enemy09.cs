@@ -224,7 +224,7 @@ public class Enemy09 : MonoBehaviour {
 	
 	void GiveCharts()
 	{
-		int rand = Random.Range(0,2);
+		int rand = Random.Range(0,4);
 		
 		switch(rand)
 		{

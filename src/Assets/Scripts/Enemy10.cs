@@ -199,7 +199,7 @@ public class Enemy10 : MonoBehaviour {
 	
 	void GiveCharts()
 	{
-		int rand = Random.Range(0,2);
+		int rand = Random.Range(0,4);
 		
 		switch(rand)
 		{

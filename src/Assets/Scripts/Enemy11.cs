@@ -193,7 +193,7 @@ public class Enemy11 : MonoBehaviour {
 	
 	void GiveCharts()
 	{
-		int rand = Random.Range(0,2);
+		int rand = Random.Range(0,4);
 		
 		switch(rand)
 		{

@@ -179,7 +179,7 @@ public class Enemy30 : MonoBehaviour {
 	}
 
 	void GiveCharts(){
-		int j = Random.Range(0,2);
+		int j = Random.Range(0,4);
 		switch(j){
 		case 0:
 			break;

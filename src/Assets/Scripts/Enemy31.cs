@@ -140,7 +140,7 @@ public class Enemy31 : MonoBehaviour {
 	}
 
 	void GiveCharts(){
-		int j = Random.Range(0,2);
+		int j = Random.Range(0,4);
 		switch(j){
 		case 0:
 			break;

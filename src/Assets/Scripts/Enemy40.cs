@@ -161,7 +161,7 @@ public class Enemy40 : MonoBehaviour
 
     private void GiveCharts()
     {
-        int random = Random.Range(0, 2);
+        int random = Random.Range(0, 4);
         switch (random)
         {
             case 0:

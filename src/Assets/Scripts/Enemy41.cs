@@ -273,7 +273,7 @@ public class Enemy41 : MonoBehaviour
 
     private void GiveCharts()
     {
-        int random = Random.Range(0, 2);
+        int random = Random.Range(0, 4);
         switch (random)
         {
             case 0:

@@ -185,7 +185,7 @@ public class Enemy_07 : MonoBehaviour
 	
 	void GiveCharts()
 	{
-			int chartType = Random.Range (0,2);
+			int chartType = Random.Range (0,4);
 			switch(chartType)
 			{
 			case 0:

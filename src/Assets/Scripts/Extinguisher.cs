@@ -74,7 +74,7 @@ public class Extinguisher : MonoBehaviour {
 		
 		particle.SetActive(true);
 		
-			int chartType = Random.Range (0,2);
+			int chartType = Random.Range (0,4);
 			switch(chartType)
 			{
 			case 0:

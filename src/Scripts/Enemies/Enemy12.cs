@@ -197,7 +197,7 @@ public class Enemy12 : MonoBehaviour {
 
   void GiveCharts()
   {
-    int chart = Random.Range(0, 2); 
+    int chart = Random.Range(0, 4); 
 
     switch(chart)
     {

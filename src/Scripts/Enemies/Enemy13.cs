@@ -163,7 +163,7 @@ public class Enemy13 : MonoBehaviour {
 
   void GiveCharts()
   {
-    int chart = Random.Range(0, 2); 
+    int chart = Random.Range(0, 4); 
 
     switch(chart)
     {

@@ -234,7 +234,7 @@ public class Enemy14 : MonoBehaviour {
 
 	void GiveCharts()
 	{
-		int chart = Random.Range(0, 2); 
+		int chart = Random.Range(0, 4); 
 
 		switch(chart)
 		{

@@ -252,7 +252,7 @@ public class Enemy28 : MonoBehaviour
     void GiveCharts()
     {
         // With choose a random number to get the different diamants
-        int tmpRandom = Random.Range(0, 2);
+        int tmpRandom = Random.Range(0, 4);
 
         switch (tmpRandom)
         {

@@ -291,7 +291,7 @@ public class Enemy33 : MonoBehaviour
 
     private void GiveCharts()
     {
-        int selector = Random.Range(0, 2);
+        int selector = Random.Range(0, 4);
         switch (selector)
         {
             case 0:

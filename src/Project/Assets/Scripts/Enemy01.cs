@@ -160,7 +160,7 @@ public class Enemy01 : MonoBehaviour {
 
 	void GiveCharts()
 	{
-		int torg = Random.Range(0, 2);
+		int torg = Random.Range(0, 4);
 
 		switch(torg)
 		{

@@ -155,7 +155,7 @@ public class Enemy03 : MonoBehaviour {
 
 	void GiveCharts()
 	{
-		int torg = Random.Range(0, 2);
+		int torg = Random.Range(0, 4);
 
 		switch(torg)
 		{

@@ -162,7 +162,7 @@ public class Enemy04 : MonoBehaviour {
 
 	void GiveCharts()
 	{
-		int torg = Random.Range(0, 2);
+		int torg = Random.Range(0, 4);
 
 		switch(torg)
 		{

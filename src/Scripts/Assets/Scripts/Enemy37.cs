@@ -270,7 +270,7 @@ public class Enemy37 : MonoBehaviour {
 
     void GiveCharts()
     {
-        int rand = Random.Range(0, 2);
+        int rand = Random.Range(0, 4);
         switch (rand)
         {
             case 0:

@@ -244,7 +244,7 @@ public class Enemy39 : MonoBehaviour {
 
     void GiveCharts()
     {
-        int rand = Random.Range(0, 2);
+        int rand = Random.Range(0, 4);
         switch (rand)
         {
             case 0:

@@ -103,7 +103,7 @@ public class CanBlue : MonoBehaviour {
     private void GiveCharts()
     {
         particle.SetActive(true);
-        int ran = Random.Range(0,2);
+        int ran = Random.Range(0,4);
         switch(ran)
         {
             case 0:

@@ -102,7 +102,7 @@ public class CanRed : MonoBehaviour {
 
     private void GiveCharts()
     {
-        int ran = Random.Range(0,2);
+        int ran = Random.Range(0,4);
         switch(ran)
         {
             case 0:

@@ -59,7 +59,7 @@ public class Computer : MonoBehaviour {
 
     private void GiveCharts()
     {
-        int ran = Random.Range(0,3);
+        int ran = Random.Range(0,4);
         switch(ran)
         {
             case 0:

@@ -100,7 +100,7 @@ public class ElectricBox : MonoBehaviour {
     private void GiveCharts()
     {
         particle.SetActive(true);
-        int ran = Random.Range(0,2);
+        int ran = Random.Range(0,4);
         switch(ran)
         {
             case 0:

@@ -152,7 +152,7 @@ public class Enemy21 : MonoBehaviour
     }
     void GiveCharts()
     {
-        int r = Random.Range(0, 2);
+        int r = Random.Range(0, 4);
         switch (r)
         {
             case 0:

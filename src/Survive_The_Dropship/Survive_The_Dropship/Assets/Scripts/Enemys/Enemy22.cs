@@ -159,7 +159,7 @@ public class Enemy22 : MonoBehaviour
     }
     void GiveCharts()
     {
-        int r = Random.Range(0, 2);
+        int r = Random.Range(0, 4);
         switch (r)
         {
             case 0:

@@ -223,7 +223,7 @@ public class Enemy34 : MonoBehaviour {
 
 	void GiveCharts ()
 	{
-		int ran = Random.Range (0, 2);
+		int ran = Random.Range (0, 4);
 		switch (ran) {
 		case 0:
 			//nothing

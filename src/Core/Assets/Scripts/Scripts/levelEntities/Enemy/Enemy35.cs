@@ -238,7 +238,7 @@ public class Enemy35 : MonoBehaviour {
 
 	void GiveCharts ()
 	{
-		int ran = Random.Range (0,2);
+		int ran = Random.Range (0,4);
 		switch (ran) {
 		case 0:
 			//nothing

@@ -140,7 +140,7 @@ public class Enemy36 : MonoBehaviour {
 
 	void GiveCharts ()
 	{
-		int ran = Random.Range (0, 2);
+		int ran = Random.Range (0, 4);
 		switch (ran) {
 		case 0:
 			//nothing
