@@ -71,8 +71,8 @@ public class Enemy18 : MonoBehaviour {
 				GameObject a=ObjectPool.current.GetObject(donut);
 				a.transform.position=gameObject.transform.position;
 				Rigidbody2D r=a.GetComponent<Rigidbody2D>();
-				r.AddForce(new Vector2(3f,4.7f),ForceMode2D.Impulse);
 				a.SetActive(true);												 
+				r.AddForce(new Vector2(3f,4.7f),ForceMode2D.Impulse);
 			}
 			dead=true;
 		}

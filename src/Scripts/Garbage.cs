@@ -48,8 +48,8 @@ public class Garbage : MonoBehaviour {
 							GameObject donutInstance = ObjectPool.current.GetObject(donut);
 							donutInstance.transform.position = gameObject.transform.position;
 							Rigidbody2D donutRB = donutInstance.GetComponent<Rigidbody2D>();
-							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 							donutInstance.SetActive(true);
+							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 						}
 
 						particle.SetActive(true);
@@ -73,8 +73,8 @@ public class Garbage : MonoBehaviour {
 							GameObject donutInstance = ObjectPool.current.GetObject(donut);
 							donutInstance.transform.position = gameObject.transform.position;
 							Rigidbody2D donutRB = donutInstance.GetComponent<Rigidbody2D>();
-							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 							donutInstance.SetActive(true);
+							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 						}
 						particle.SetActive(true);
 					}
@@ -97,8 +97,8 @@ public class Garbage : MonoBehaviour {
 							GameObject donutInstance = ObjectPool.current.GetObject(donut);
 							donutInstance.transform.position = gameObject.transform.position;
 							Rigidbody2D donutRB = donutInstance.GetComponent<Rigidbody2D>();
-							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 							donutInstance.SetActive(true);
+							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 						}
 						particle.SetActive(true);
 					}
@@ -121,8 +121,8 @@ public class Garbage : MonoBehaviour {
 							GameObject donutInstance = ObjectPool.current.GetObject(donut);
 							donutInstance.transform.position = gameObject.transform.position;
 							Rigidbody2D donutRB = donutInstance.GetComponent<Rigidbody2D>();
-							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 							donutInstance.SetActive(true);
+							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 						}
 
 						particle.SetActive(true);
@@ -145,8 +145,8 @@ public class Garbage : MonoBehaviour {
 							GameObject donutInstance = ObjectPool.current.GetObject(donut);
 							donutInstance.transform.position = gameObject.transform.position;
 							Rigidbody2D donutRB = donutInstance.GetComponent<Rigidbody2D>();
-							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 							donutInstance.SetActive(true);
+							donutRB.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
 						}
 						particle.SetActive(true);
 					}

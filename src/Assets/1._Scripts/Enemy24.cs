@@ -81,8 +81,8 @@ public class Enemy24 : MonoBehaviour {
                 GameObject tmpDoutn = ObjectPool.current.GetObject(donut);
                 tmpDoutn.transform.position = gameObject.transform.position;
                 Rigidbody2D rig = tmpDoutn.GetComponent<Rigidbody2D>();
-                rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
                 tmpDoutn.SetActive(true);
+                rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
             }
 
             dead = true;

@@ -119,8 +119,8 @@ public class Enemy06 : MonoBehaviour
 				GameObject gameObject = ObjectPool.current.GetObject(donut);
 				gameObject.transform.position = base.gameObject.transform.position;
 				Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-				component.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
 				gameObject.SetActive(true);
+				component.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
 			}
 			dead = true;
 		}

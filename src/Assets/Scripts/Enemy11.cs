@@ -90,8 +90,8 @@ public class Enemy11 : MonoBehaviour {
 				GameObject donutClone = ObjectPool.current.GetObject(donut);
 				donutClone.transform.position = gameObject.transform.position;
 				Rigidbody2D rigidBody = donutClone.GetComponent<Rigidbody2D>();
-				rigidBody.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
 				donutClone.SetActive(true);
+				rigidBody.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
 			}
 
 			dead = true;

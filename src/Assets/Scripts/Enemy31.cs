@@ -74,8 +74,8 @@ public class Enemy31 : MonoBehaviour {
                 GameObject objDonut = ObjectPool.current.GetObject(donut);
                 objDonut.transform.position = gameObject.transform.position;
                 Rigidbody2D objRB2 = objDonut.GetComponent<Rigidbody2D>();
-                objRB2.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
                 objDonut.SetActive(true);
+                objRB2.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
             }
 			dead = true;
 		}

@@ -110,8 +110,8 @@ public class Enemy42 : MonoBehaviour
                     var temp = ObjectPool.current.GetObject(donut);
                     temp.transform.position = gameObject.transform.position;
                     Rigidbody2D tempRig = temp.GetComponent<Rigidbody2D>();
-                    tempRig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
                     temp.SetActive(true);
+                    tempRig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
                 }
             }
 

@@ -95,8 +95,8 @@ public class Enemy_07 : MonoBehaviour
 				GameObject init = ObjectPool.current.GetObject(donut);
                 init.transform.position = gameObject.transform.position;
                 Rigidbody2D rig = init.GetComponent<Rigidbody2D>();
-                rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
                 init.SetActive(true);
+                rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
 			}
 			dead = true;
 		}

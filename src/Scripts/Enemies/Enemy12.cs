@@ -79,8 +79,8 @@ public class Enemy12 : MonoBehaviour {
            GameObject donutPick = ObjectPool.current.GetObject(donut);
            donutPick.transform.position = this.gameObject.transform.position; 
            Rigidbody2D donutPickRig = donutPick.GetComponent<Rigidbody2D>();
-           donutPickRig.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
            donutPick.SetActive(true);
+           donutPickRig.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
         }
       }
 

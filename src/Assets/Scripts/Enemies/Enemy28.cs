@@ -96,8 +96,8 @@ public class Enemy28 : MonoBehaviour
                 GameObject tmpDonut = ObjectPool.current.GetObject(donut);
                 tmpDonut.transform.position = this.gameObject.transform.position;
                 Rigidbody2D tmpRig = tmpDonut.GetComponent<Rigidbody2D>();
-                tmpRig.AddForce( new Vector2(3, 4.7f), ForceMode2D.Impulse );
                 tmpDonut.SetActive(true);
+                tmpRig.AddForce( new Vector2(3, 4.7f), ForceMode2D.Impulse );
             }
         }
 

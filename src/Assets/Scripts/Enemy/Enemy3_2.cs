@@ -115,8 +115,8 @@ public class Enemy32 : MonoBehaviour
                 GameObject obj = ObjectPool.current.GetObject(donut);
                 obj.transform.position = gameObject.transform.position;
                 Rigidbody2D rig = obj.GetComponent<Rigidbody2D>();
-                rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
                 obj.SetActive(true);
+                rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
             }
             dead = true;
         }

@@ -79,8 +79,8 @@ public class Enemy04 : MonoBehaviour {
 				var g = ObjectPool.current.GetObject(donut);
 				g.transform.position = this.gameObject.transform.position;
 				var gr = g.GetComponent<Rigidbody2D>();
-				gr.AddForce(new Vector2(3.0f,4.7f), ForceMode2D.Impulse);
 				g.SetActive(true);
+				gr.AddForce(new Vector2(3.0f,4.7f), ForceMode2D.Impulse);
 			}
 			dead = true;
 		}

@@ -79,8 +79,8 @@ public class Enemy39 : MonoBehaviour {
 				GameObject spawnedDonut = ObjectPool.current.GetObject(donut) as GameObject;
 				spawnedDonut.transform.position = gameObject.transform.position;
 				Rigidbody2D rb = spawnedDonut.GetComponent<Rigidbody2D>();
-				rb.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
 				spawnedDonut.SetActive(true);
+				rb.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
 			}
         dead = true;           
         }

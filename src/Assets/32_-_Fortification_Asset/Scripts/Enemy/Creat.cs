@@ -58,8 +58,8 @@ public class Creat : MonoBehaviour {
                 GameObject d = ObjectPool.current.GetObject(donut);
                 d.transform.position = gameObject.transform.position;
                 Rigidbody2D don = d.GetComponent<Rigidbody2D>();
-                don.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
                 d.SetActive(true);
+                don.AddForce(new Vector2(3f,4.7f), ForceMode2D.Impulse);
             }
             dead = true;
         }

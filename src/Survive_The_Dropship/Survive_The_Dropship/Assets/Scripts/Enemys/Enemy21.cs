@@ -80,8 +80,8 @@ public class Enemy21 : MonoBehaviour
                 GameObject donutObj = ObjectPool.current.GetObject(donut);
                 donutObj.transform.position = gameObject.transform.position;
                 Rigidbody2D rig = donutObj.GetComponent<Rigidbody2D>();
-                rig.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
                 donutObj.SetActive(true);
+                rig.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
             }
 
             dead = true;

@@ -78,8 +78,8 @@ public class Enemy36 : MonoBehaviour {
 				GameObject newDonut = ObjectPool.current.GetObject(donut);
 				newDonut.transform.position = gameObject.transform.position;
 				Rigidbody2D rig = newDonut.GetComponent<Rigidbody2D>();
-				rig.AddForce(new Vector2(3f,4.7f),ForceMode2D.Impulse);
 				newDonut.SetActive(true);
+				rig.AddForce(new Vector2(3f,4.7f),ForceMode2D.Impulse);
 			}
 			dead = true;
 		}
