@@ -74,6 +74,17 @@ public class BiodomeMines : MonoBehaviour
             newSpikeBack.SetActive(true);
         }
 
+        for (int i = 0; i < spikesInfront.Length; i++)
+        {
+            GameObject newSpikeFront = ObjectPool.current.GetObject(spikeFrontPrefab);
+            newSpikeFront.transform.position = spikesInfront[i].position;
+            newSpikeFront.transform.eulerAngles = new Vector3(
+                newSpikeFront.transform.rotation.eulerAngles.x,
+                newSpikeFront.transform.rotation.eulerAngles.y,
+                rotationsFront[i]);
+            newSpikeFront.SetActive(true);
+        }
+
 		Destroy (gameObject);
 	}
 	
