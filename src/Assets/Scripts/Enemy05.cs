@@ -78,11 +78,11 @@ public class Enemy05 : MonoBehaviour
 
 	private void Start()
 	{
-		parent = base.gameObject.transform.parent.gameObject;
-		col_obj = base.gameObject.GetComponent<Collider2D>();
-		rig = base.gameObject.GetComponent<Rigidbody2D>();
+		parent = gameObject.transform.parent.gameObject;
+		col_obj = gameObject.GetComponent<Collider2D>();
+		rig = gameObject.GetComponent<Rigidbody2D>();
 		enemy = new EnemyProperties(0, 7, 0.5f, 0f, 50);
-		anim = base.gameObject.GetComponent<Animator>();
+		anim = gameObject.GetComponent<Animator>();
 		if (UnityEngine.Random.Range(0f, 1f) < 0.1f)
 		{
 			shread = ObjectPool.current.GetObject("ShreadsScale");
@@ -104,18 +104,18 @@ public class Enemy05 : MonoBehaviour
 		{
 			if (down && !dead)
 			{
-				base.transform.position = Vector2.MoveTowards(base.transform.position, pos2.position, 0.05f);
+				transform.position = Vector2.MoveTowards(transform.position, pos2.position, 0.05f);
 			}
 			else if (up && !dead)
 			{
-				base.transform.position = Vector2.MoveTowards(base.transform.position, pos1.position, 0.05f);
+				transform.position = Vector2.MoveTowards(transform.position, pos1.position, 0.05f);
 			}
 		}
 		if (enemy.life < 1 && !dead)
 		{
 			onScore(enemy.points);
 			GiveCharts();
-			base.gameObject.layer = 11;
+			gameObject.layer = 11;
 			DifferentDeath(UnityEngine.Random.Range(0, 2));
 			enemyBase.StopMove();
 			StopCoroutine("PrepareShoot");
@@ -123,11 +123,11 @@ public class Enemy05 : MonoBehaviour
 			SoundManager.StopSFX("BigBlueGuy");
 			if (!giveDonut && donut != null)
 			{
-				GameObject gameObject = ObjectPool.current.GetObject(donut);
-				gameObject.transform.position = base.gameObject.transform.position;
-				Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-				gameObject.SetActive(true);
-				component.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
+				GameObject donutObj = ObjectPool.current.GetObject(donut);
+				donutObj.transform.position = gameObject.transform.position;
+				Rigidbody2D donutRB = donutObj.GetComponent<Rigidbody2D>();
+				donutObj.SetActive(true);
+				donutRB.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
 			}
 			dead = true;
 		}
@@ -168,10 +168,10 @@ public class Enemy05 : MonoBehaviour
 		}
 		for (int i = 0; i < bulletPos.Length; i++)
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(bullet);
-			gameObject.transform.position = bulletPos[i].transform.position;
-			gameObject.transform.rotation = bulletPos[i].transform.rotation;
-			gameObject.SetActive(true);
+			GameObject tmpBullet = ObjectPool.current.GetObject(bullet);
+			tmpBullet.transform.position = bulletPos[i].transform.position;
+			tmpBullet.transform.rotation = bulletPos[i].transform.rotation;
+			tmpBullet.SetActive(true);
 		}
 	}
 
@@ -183,8 +183,7 @@ public class Enemy05 : MonoBehaviour
 			enemy.life--;
 			anim.SetLayerWeight(1, 1f);
 			StartCoroutine("HitReset");
-			Bullet component = col.GetComponent<Bullet>();
-			component.Impact();
+			col.GetComponent<Bullet>().Impact();
 			col.gameObject.SetActive(false);
 			ObjectPool.current.PoolObject(col.gameObject);
 		}
@@ -207,8 +206,7 @@ public class Enemy05 : MonoBehaviour
 		{
 			enemy.life--;
 			anim.SetLayerWeight(1, 1f);
-			ShotgunProjectile component = col.gameObject.GetComponent<ShotgunProjectile>();
-			component.Explode();
+			col.gameObject.GetComponent<ShotgunProjectile>().Explode();
 			StartCoroutine("HitReset");
 		}
 		if (col.tag == "lazerProj" && enemy.life > 0 && start)
@@ -222,8 +220,7 @@ public class Enemy05 : MonoBehaviour
 		if (col.tag == "activator")
 		{
 			start = true;
-			EnemyBaseMove component2 = parent.GetComponent<EnemyBaseMove>();
-			component2.OnMove();
+			parent.GetComponent<EnemyBaseMove>().OnMove();
 			StartCoroutine(PrepareShoot(UnityEngine.Random.Range(0f, 1.5f)));
 			StartCoroutine("MoveIn");
 			SoundManager.PlaySFX("BigBlueGuy", true, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
@@ -267,46 +264,43 @@ public class Enemy05 : MonoBehaviour
 
 	private void DifferentDeath(int option)
 	{
-		GameObject gameObject = ObjectPool.current.GetObject(explosion);
-		gameObject.transform.position = base.gameObject.transform.position;
-		gameObject.SetActive(true);
+		GameObject explosionClone = ObjectPool.current.GetObject(explosion);
+		explosionClone.transform.position = gameObject.transform.position;
+		explosionClone.SetActive(true);
 		anim.Play("Enemy05_dead");
-		GameObject gameObject2 = ObjectPool.current.GetObject(shread);
-		gameObject2.transform.position = base.gameObject.transform.position;
-		gameObject2.SetActive(true);
-		UnityEngine.Object.Destroy(moveBase);
+		GameObject shreadClone = ObjectPool.current.GetObject(shread);
+		shreadClone.transform.position = gameObject.transform.position;
+		shreadClone.SetActive(true);
+		Destroy(moveBase);
 	}
 
 	private void GiveCharts()
 	{
-		int num = UnityEngine.Random.Range(0, 4);
-		switch (num)
+		int rand = UnityEngine.Random.Range(0, 4);
+		switch (rand)
 		{
 		case 1:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 2:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 3:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 0:

@@ -74,11 +74,11 @@ public class Enemy06 : MonoBehaviour
 
 	private void Start()
 	{
-		col_obj = base.gameObject.GetComponent<Collider2D>();
-		rig = base.gameObject.GetComponent<Rigidbody2D>();
+		col_obj = gameObject.GetComponent<Collider2D>();
+		rig = gameObject.GetComponent<Rigidbody2D>();
 		enemy = new EnemyProperties(0, 5, 0.5f, 0f, 20);
-		anim = base.gameObject.GetComponent<Animator>();
-		normalPath = base.gameObject.transform.parent.gameObject.GetComponent<NormalPathMove>();
+		anim = gameObject.GetComponent<Animator>();
+		normalPath = gameObject.transform.parent.gameObject.GetComponent<NormalPathMove>();
 		if (UnityEngine.Random.Range(0f, 1f) < 0.1f)
 		{
 			shread = ObjectPool.current.GetObject("ShreadsScale");
@@ -99,28 +99,28 @@ public class Enemy06 : MonoBehaviour
 		{
 			if (down && !dead)
 			{
-				base.transform.position = Vector2.MoveTowards(base.transform.position, pos2.position, 0.05f);
+				transform.position = Vector2.MoveTowards(transform.position, pos2.position, 0.05f);
 			}
 			else if (up && !dead)
 			{
-				base.transform.position = Vector2.MoveTowards(base.transform.position, pos1.position, 0.05f);
+				transform.position = Vector2.MoveTowards(transform.position, pos1.position, 0.05f);
 			}
 		}
 		if (enemy.life < 1 && !dead)
 		{
 			onScore(enemy.points);
 			GiveCharts();
-			base.gameObject.layer = 11;
+			gameObject.layer = 11;
 			DifferentDeath(UnityEngine.Random.Range(0, 2));
 			StopCoroutine("PrepareShoot");
 			SoundManage.PlayExplosion();
 			if (!giveDonut && donut != null)
 			{
-				GameObject gameObject = ObjectPool.current.GetObject(donut);
-				gameObject.transform.position = base.gameObject.transform.position;
-				Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-				gameObject.SetActive(true);
-				component.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
+				GameObject donutObj = ObjectPool.current.GetObject(donut);
+				donutObj.transform.position = gameObject.transform.position;
+				Rigidbody2D donutRB = donutObj.GetComponent<Rigidbody2D>();
+				donutObj.SetActive(true);
+				donutRB.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
 			}
 			dead = true;
 		}
@@ -138,8 +138,7 @@ public class Enemy06 : MonoBehaviour
 			enemy.life--;
 			anim.SetLayerWeight(1, 1f);
 			StartCoroutine("HitReset");
-			Bullet component = col.GetComponent<Bullet>();
-			component.Impact();
+			col.GetComponent<Bullet>().Impact();
 			col.gameObject.SetActive(false);
 			ObjectPool.current.PoolObject(col.gameObject);
 		}
@@ -162,8 +161,7 @@ public class Enemy06 : MonoBehaviour
 		{
 			enemy.life--;
 			anim.SetLayerWeight(1, 1f);
-			ShotgunProjectile component = col.gameObject.GetComponent<ShotgunProjectile>();
-			component.Explode();
+			col.gameObject.GetComponent<ShotgunProjectile>().Explode();
 			StartCoroutine("HitReset");
 		}
 		if (col.tag == "lazerProj" && enemy.life > 0 && start)
@@ -184,14 +182,14 @@ public class Enemy06 : MonoBehaviour
 
 	private void DifferentDeath(int option)
 	{
-		GameObject gameObject = ObjectPool.current.GetObject(explosion);
-		gameObject.transform.position = base.gameObject.transform.position;
-		gameObject.SetActive(true);
+		GameObject explosionClone = ObjectPool.current.GetObject(explosion);
+		explosionClone.transform.position = gameObject.transform.position;
+		explosionClone.SetActive(true);
 		anim.Play("ShootingDroid_Die");
-		GameObject gameObject2 = ObjectPool.current.GetObject(shread);
-		gameObject2.transform.position = base.gameObject.transform.position;
-		gameObject2.SetActive(true);
-		UnityEngine.Object.Destroy(base.gameObject);
+		GameObject shreadClone = ObjectPool.current.GetObject(shread);
+		shreadClone.transform.position = gameObject.transform.position;
+		shreadClone.SetActive(true);
+		Destroy(gameObject);
 	}
 
 	private IEnumerator ChangeDirection(float time)
@@ -270,43 +268,40 @@ public class Enemy06 : MonoBehaviour
 	{
 		if (canShoot)
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(bulletPrefab);
-			gameObject.transform.position = bulletPos.position;
-			gameObject.transform.rotation = bulletPos.rotation;
-			gameObject.SetActive(true);
+			GameObject tmpBullet = ObjectPool.current.GetObject(bulletPrefab);
+			tmpBullet.transform.position = bulletPos.position;
+			tmpBullet.transform.rotation = bulletPos.rotation;
+			tmpBullet.SetActive(true);
 		}
 	}
 
 	private void GiveCharts()
 	{
-		int num = UnityEngine.Random.Range(0, 4);
-		switch (num)
+		int rand = UnityEngine.Random.Range(0, 4);
+		switch (rand)
 		{
 		case 1:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 2:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 3:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 0:

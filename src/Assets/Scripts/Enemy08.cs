@@ -59,7 +59,7 @@ public class Enemy08 : MonoBehaviour
 	private void Start()
 	{
 		enemy = new EnemyProperties(0, 4, 0f, 0f, 30);
-		anim = base.gameObject.GetComponent<Animator>();
+		anim = gameObject.GetComponent<Animator>();
 		if (UnityEngine.Random.Range(0f, 1f) < 0.1f)
 		{
 			shread = ObjectPool.current.GetObject("ShreadsScale");
@@ -80,17 +80,17 @@ public class Enemy08 : MonoBehaviour
 		{
 			onScore(enemy.points);
 			GiveCharts();
-			base.gameObject.layer = 11;
+			gameObject.layer = 11;
 			DifferentDeath(UnityEngine.Random.Range(0, 2));
 			StopCoroutine("ShootLoad");
 			SoundManage.PlayExplosion();
 			if (!giveDonut && donut != null)
 			{
-				GameObject gameObject = ObjectPool.current.GetObject(donut);
-				gameObject.transform.position = base.gameObject.transform.position;
-				Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-				gameObject.SetActive(true);
-				component.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
+				GameObject donutObj = ObjectPool.current.GetObject(donut);
+				donutObj.transform.position = gameObject.transform.position;
+				Rigidbody2D donutRB = donutObj.GetComponent<Rigidbody2D>();
+				donutObj.SetActive(true);
+				donutRB.AddForce(new Vector2(3f, 4.7f), ForceMode2D.Impulse);
 			}
 			dead = true;
 		}
@@ -113,10 +113,10 @@ public class Enemy08 : MonoBehaviour
 			SoundManager.PlaySFX("SprinklerShot", false, 0f, float.MaxValue, float.MaxValue);
 			for (int i = 0; i < bulletPos.Length; i++)
 			{
-				GameObject gameObject = ObjectPool.current.GetObject(bullet);
-				gameObject.transform.position = bulletPos[i].transform.position;
-				gameObject.transform.rotation = bulletPos[i].transform.rotation;
-				gameObject.SetActive(true);
+				GameObject tmpBullet = ObjectPool.current.GetObject(bullet);
+				tmpBullet.transform.position = bulletPos[i].transform.position;
+				tmpBullet.transform.rotation = bulletPos[i].transform.rotation;
+				tmpBullet.SetActive(true);
 			}
 		}
 	}
@@ -129,8 +129,7 @@ public class Enemy08 : MonoBehaviour
 			enemy.life--;
 			anim.SetLayerWeight(1, 1f);
 			StartCoroutine("HitReset");
-			Bullet component = col.GetComponent<Bullet>();
-			component.Impact();
+			col.GetComponent<Bullet>().Impact();
 			col.gameObject.SetActive(false);
 			ObjectPool.current.PoolObject(col.gameObject);
 		}
@@ -153,8 +152,7 @@ public class Enemy08 : MonoBehaviour
 		{
 			enemy.life--;
 			anim.SetLayerWeight(1, 1f);
-			ShotgunProjectile component = col.gameObject.GetComponent<ShotgunProjectile>();
-			component.Explode();
+			col.gameObject.GetComponent<ShotgunProjectile>().Explode();
 			StartCoroutine("HitReset");
 		}
 		if (col.tag == "lazerProj" && enemy.life > 0 && start)
@@ -174,46 +172,43 @@ public class Enemy08 : MonoBehaviour
 
 	private void DifferentDeath(int option)
 	{
-		GameObject gameObject = ObjectPool.current.GetObject(explosion);
-		gameObject.transform.position = base.gameObject.transform.position;
-		gameObject.SetActive(true);
+		GameObject explosionClone = ObjectPool.current.GetObject(explosion);
+		explosionClone.transform.position = gameObject.transform.position;
+		explosionClone.SetActive(true);
 		anim.Play("Sprinkler_death");
-		GameObject gameObject2 = ObjectPool.current.GetObject(shread);
-		gameObject2.transform.position = base.gameObject.transform.position;
-		gameObject2.SetActive(true);
-		UnityEngine.Object.Destroy(base.gameObject);
+		GameObject shreadClone = ObjectPool.current.GetObject(shread);
+		shreadClone.transform.position = gameObject.transform.position;
+		shreadClone.SetActive(true);
+		Destroy(gameObject);
 	}
 
 	private void GiveCharts()
 	{
-		int num = UnityEngine.Random.Range(0, 4);
-		switch (num)
+		int rand = UnityEngine.Random.Range(0, 4);
+		switch (rand)
 		{
 		case 1:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 2:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 3:
 		{
-			GameObject gameObject = ObjectPool.current.GetObject(charts[num]);
-			gameObject.transform.position = base.gameObject.transform.position;
-			gameObject.SetActive(true);
-			Rigidbody2D component = gameObject.GetComponent<Rigidbody2D>();
-			component.AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
+			GameObject chart = ObjectPool.current.GetObject(charts[rand]);
+			chart.transform.position = gameObject.transform.position;
+			chart.SetActive(true);
+			chart.GetComponent<Rigidbody2D>().AddForce(new Vector2(0.5f, 1f) * 4f, ForceMode2D.Impulse);
 			break;
 		}
 		case 0:
