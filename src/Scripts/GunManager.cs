@@ -4,7 +4,7 @@ public class GunManager : MonoBehaviour {
 	public GameObject[] guns;
 	SaveManager saveManager;
 
-	private SuitGunProps.GunType ttpGun;
+	private SuitGunProps.GunType selectedGun;
 
 
 
@@ -13,9 +13,9 @@ public class GunManager : MonoBehaviour {
 		saveManager = GameObject.FindWithTag ("SaveManager").GetComponent<SaveManager> ();
 		saveManager.RenewOptionList ();
 
-		ttpGun = saveManager.GetGun ();
+		selectedGun = saveManager.GetGun ();
 	
-		GunSelect (ttpGun);
+		GunSelect (selectedGun);
 	}
 
 	void OnEnable()
@@ -31,9 +31,9 @@ public class GunManager : MonoBehaviour {
 	void HandleonPause(bool _isPaused)
 	{
 		if (_isPaused) {
-			guns[(int)ttpGun].SetActive(false);
+			guns[(int)selectedGun].SetActive(false);
 		} else {
-			GunSelect (ttpGun);
+			GunSelect (selectedGun);
 		}
 	}
 

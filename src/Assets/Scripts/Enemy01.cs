@@ -125,8 +125,8 @@ public class Enemy01 : MonoBehaviour {
         {
 			enemy.life--;
             anim.SetLayerWeight(1, 1);
-			ShotgunProjectile ShotPorj = col.gameObject.GetComponent<ShotgunProjectile>();
-			ShotPorj.Explode();
+			ShotgunProjectile shotProj = col.gameObject.GetComponent<ShotgunProjectile>();
+			shotProj.Explode();
 			StartCoroutine("HitReset");
 		}
 
@@ -152,35 +152,35 @@ public class Enemy01 : MonoBehaviour {
 		g.SetActive(true);
 
 		anim.Play("enemy_death");
-		var conf = ObjectPool.current.GetObject(shread);
-		conf.transform.position = this.gameObject.transform.position;
-		conf.SetActive(true);
+		var shreadClone = ObjectPool.current.GetObject(shread);
+		shreadClone.transform.position = this.gameObject.transform.position;
+		shreadClone.SetActive(true);
 		Destroy(this.gameObject);
 	}
 
 	void GiveCharts()
 	{
-		int torg = Random.Range(0, 4);
+		int rand = Random.Range(0, 4);
 
-		switch(torg)
+		switch(rand)
 		{
 			case 0: break;
 			case 1: 
-			GameObject chart1 = ObjectPool.current.GetObject(charts[torg]);
+			GameObject chart1 = ObjectPool.current.GetObject(charts[rand]);
 			chart1.transform.position = this.gameObject.transform.position;
 			chart1.SetActive(true);
 			var rigs1 = chart1.GetComponent<Rigidbody2D>();
 			rigs1.AddForce(new Vector2(0.5f,1.0f)*4.0f,ForceMode2D.Impulse);
 			break;
 			case 2: 
-			GameObject chart2 = ObjectPool.current.GetObject(charts[torg]);
+			GameObject chart2 = ObjectPool.current.GetObject(charts[rand]);
 			chart2.transform.position = this.gameObject.transform.position;
 			chart2.SetActive(true);
 			var rigs2 = chart2.GetComponent<Rigidbody2D>();
 			rigs2.AddForce(new Vector2(0.5f,1.0f)*4.0f,ForceMode2D.Impulse);
 			break;
 			case 3: 
-			GameObject chart3 = ObjectPool.current.GetObject(charts[torg]);
+			GameObject chart3 = ObjectPool.current.GetObject(charts[rand]);
 			chart3.transform.position = this.gameObject.transform.position;
 			chart3.SetActive(true);
 			var rigs3 = chart3.GetComponent<Rigidbody2D>();

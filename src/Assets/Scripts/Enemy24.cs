@@ -78,10 +78,10 @@ public class Enemy24 : MonoBehaviour {
             SoundManage.PlayExplosion();
             if (!giveDonut && donut != null)
             {
-                GameObject tmpDoutn = ObjectPool.current.GetObject(donut);
-                tmpDoutn.transform.position = gameObject.transform.position;
-                Rigidbody2D rig = tmpDoutn.GetComponent<Rigidbody2D>();
-                tmpDoutn.SetActive(true);
+                GameObject tmpDonut = ObjectPool.current.GetObject(donut);
+                tmpDonut.transform.position = gameObject.transform.position;
+                Rigidbody2D rig = tmpDonut.GetComponent<Rigidbody2D>();
+                tmpDonut.SetActive(true);
                 rig.AddForce(new Vector2(3, 4.7f), ForceMode2D.Impulse);
             }
 

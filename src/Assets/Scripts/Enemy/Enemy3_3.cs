@@ -193,9 +193,9 @@ public class Enemy33 : MonoBehaviour
         exp.transform.position = gameObject.transform.position;
         exp.SetActive(true);
         anim.Play("BlastDroidElec_dead");
-        GameObject A = ObjectPool.current.GetObject(shread);
-        A.transform.position = gameObject.transform.position;
-        A.SetActive(true);
+        GameObject shreadClone = ObjectPool.current.GetObject(shread);
+        shreadClone.transform.position = gameObject.transform.position;
+        shreadClone.SetActive(true);
         Destroy(gameObject);
     }
 
