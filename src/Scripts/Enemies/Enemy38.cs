@@ -52,13 +52,13 @@ public class Enemy38 : MonoBehaviour {
         anim = gameObject.GetComponent<Animator>();
         Spline = gameObject.transform.parent.gameObject.GetComponent<splineMove>();
 		if (Random.Range(0.0f, 1.0f) < 0.1f) {
-			shread = ObjectPool.current.GetObject("ShreadsScale") as GameObject;
+			shread = ObjectPool.current.GetObject("ShreadsScale");
 			shread.name = "ShreadsScale";
 		} else {
-			shread = ObjectPool.current.GetObject("Shreads") as GameObject;
+			shread = ObjectPool.current.GetObject("Shreads");
 			shread.name = "Shreads";
 		}
-		explosion = ObjectPool.current.GetObject("BigRedExplosion") as GameObject;
+		explosion = ObjectPool.current.GetObject("BigRedExplosion");
 		explosion.name = "BigRedExplosion";
     }
 
@@ -72,7 +72,7 @@ public class Enemy38 : MonoBehaviour {
             DifferentDeath(Random.Range(0, 2));
 			SoundManage.PlayExplosion();
 			if(giveDonut == false && donut != null){
-				GameObject spawnedDonut = ObjectPool.current.GetObject(donut) as GameObject;
+				GameObject spawnedDonut = ObjectPool.current.GetObject(donut);
 				spawnedDonut.transform.position = gameObject.transform.position;
 				Rigidbody2D rb = spawnedDonut.GetComponent<Rigidbody2D>();
 				spawnedDonut.SetActive(true);
@@ -153,11 +153,11 @@ public class Enemy38 : MonoBehaviour {
 
     void DifferentDeath(int option)
     {
-        GameObject explosionClone = ObjectPool.current.GetObject(explosion) as GameObject;
+        GameObject explosionClone = ObjectPool.current.GetObject(explosion);
         explosionClone.transform.position = gameObject.transform.position;
         explosionClone.SetActive(true);
         anim.Play("Larva_Dead");
-        GameObject shreadClone = ObjectPool.current.GetObject(shread) as GameObject;
+        GameObject shreadClone = ObjectPool.current.GetObject(shread);
         shreadClone.transform.position = gameObject.transform.position;
         shreadClone.SetActive(true);
 
@@ -218,7 +218,7 @@ public class Enemy38 : MonoBehaviour {
     {
 		if(canShoot == true){
 		SoundManager.PlaySFX("SprinklerShot");
-        GameObject clone = ObjectPool.current.GetObject(bulletPrefab) as GameObject;
+        GameObject clone = ObjectPool.current.GetObject(bulletPrefab);
         clone.transform.position = bulletPos.position;
         clone.transform.rotation = bulletPos.rotation;
         clone.SetActive(true);
@@ -233,21 +233,21 @@ public class Enemy38 : MonoBehaviour {
             case 0:
                 break;
             case 1:
-                GameObject clone = ObjectPool.current.GetObject(charts[rand]) as GameObject;
+                GameObject clone = ObjectPool.current.GetObject(charts[rand]);
                 clone.transform.position = gameObject.transform.position;
                 clone.SetActive(true);
                 Rigidbody2D rb = clone.GetComponent<Rigidbody2D>();
                 rb.AddForce(new UnityEngine.Vector2(0.5f, 1.0f) * 4.0f, ForceMode2D.Impulse);
                 break;
             case 2:
-                GameObject clone2 = ObjectPool.current.GetObject(charts[rand]) as GameObject;
+                GameObject clone2 = ObjectPool.current.GetObject(charts[rand]);
                 clone2.transform.position = gameObject.transform.position;
                 clone2.SetActive(true);
                 Rigidbody2D rb2 = clone2.GetComponent<Rigidbody2D>();
                 rb2.AddForce(new UnityEngine.Vector2(0.5f, 1.0f) * 4.0f, ForceMode2D.Impulse);
                 break;
             case 3:
-                GameObject clone3 = ObjectPool.current.GetObject(charts[rand]) as GameObject;
+                GameObject clone3 = ObjectPool.current.GetObject(charts[rand]);
                 clone3.transform.position = gameObject.transform.position;
                 clone3.SetActive(true);
                 Rigidbody2D rb3 = clone3.GetComponent<Rigidbody2D>();
